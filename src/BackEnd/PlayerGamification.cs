@@ -189,7 +189,7 @@ namespace IxroMex.BackEnd
 			{
 				foreach (Reward reward in milestone.rewards)
 				{
-					if (reward.rewardType == RewardType.achievement && reward.achievementName == achievementName)
+					if (reward.rewardType == Reward.RewardType.Achievement && reward.achievementName == achievementName)
 					{
 						return milestone;
 					}

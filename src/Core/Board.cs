@@ -94,7 +94,7 @@ public class Board : ITileChangeListener {
 		foreach (var tile in tileMap.Values) {
 			if (tile.type == TileType.Normal)
 				total += 1;
-			if (tile.IsEmpty)
+			if (tile.type == TileType.Normal && tile.IsEmpty)
 				empty += 1;
 		}
 		// With no Normal tiles this float division yields NaN or infinity instead of throwing.

@@ -16,7 +16,7 @@ namespace IxroMex.Core
         bool isLockOn;
 
         /// <summary>
-        /// Starts unlocked with no timer running; the first PairMatching update starts the clock.
+        /// Starts unlocked with no timer running; the first ElapsedTime update starts the clock.
         /// </summary>
         public BubbleLockAccessoryItem(ItemIdentifier itemId, MatchingSetting applyGroup, float lockTime, float nolockTime, int minAttachableTiles) : base (itemId, applyGroup)
         {
@@ -49,7 +49,7 @@ namespace IxroMex.Core
 
         public override void Update(Tile tile, Game game, GameUpdate updateType)
         {
-            if (updateType == GameUpdate.PairMatching)
+            if (updateType == GameUpdate.ElapsedTime)
             {
                 // Zero means the timer is idle, so this update only records the start time.
                 if ( lastTime == 0)

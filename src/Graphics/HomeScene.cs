@@ -6,7 +6,7 @@ namespace IxroMex.Graphics {
     using UnityEngine;
     using UnityEngine.Events;
 
-    public class HomeScene : Singleton<PlayScene> {
+    public class HomeScene : Singleton<HomeScene> {
 
         private SceneTransition sceneTransition;
         private PopupOpener dogChooserOpener;

@@ -539,7 +539,7 @@ namespace IxroMex.Graphics
         var setting = socialShareBonusSetting.GetGenerator().Next();
         // The generator can return None, in which case nothing is granted and the caller shows its
         // normal toast.
-        if (setting.itemType != EntityType.None)
+        if (setting.itemType != Core.ItemType.None)
         {
           RewardManager.AddReward(setting.itemType, setting.numItems, true, 1);
           return true;

@@ -13,7 +13,7 @@ namespace IxroMex.UI {
             // Achievements hide the counter; every other reward type shows an amount and an item
             // icon.
             switch (reward.rewardType) {
-                case RewardType.Achievement:
+                case Reward.RewardType.Achievement:
                     titleText.text = reward.achievementName;
                     achievementIconHolder.SetSprites(reward.achievementName);
                     counterHolder.gameObject.SetActive(false);

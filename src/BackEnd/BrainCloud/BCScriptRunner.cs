@@ -89,10 +89,10 @@ namespace IxroMex.BackEnd.BrainCloud
 
 		protected override JsonData ParseResponse(string json)
 		{
-			// The script result is nested under "response". When "scriptSuccess" is missing, the
-			// whole response is treated as the error message.
+			// The script result is nested under "response". When it is not an object or
+			// "scriptSuccess" is missing, the whole response is treated as the error message.
 			JsonData result = base.ParseResponse(json)["response"];
-			if (result.Keys.Contains("scriptSuccess"))
+			if (result.IsObject && result.Keys.Contains("scriptSuccess"))
 			{
 				bool isSuccess = (bool)result["scriptSuccess"];
 				if (isSuccess)

@@ -1,0 +1,323 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using IxroMex.Core;
+using IxroMex.Graphics;
+using IxroMex.UI;
+using TouchScript.Gestures;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace Example
+{
+    /// <summary>
+    /// The host's part of the game, which the engine does on a device: it creates the kept GameManager, builds the
+    /// scenes the code loads by name, runs frames and passes the player's taps and clicks on.
+    /// </summary>
+    public static class Program
+    {
+        /// <summary>Game time that passes after each command, so the game reacts to it.</summary>
+        const float ReactionTime = 1f;
+
+        const string Usage = "commands: tap ROW COL | click NAME | key escape | wait SECONDS | show | quit";
+
+        public static void Main(string[] args)
+        {
+            string dataPath = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("IXROMEX_DATA");
+            if (string.IsNullOrEmpty(dataPath))
+            {
+                dataPath = Path.Combine(Directory.GetCurrentDirectory(), "save");
+            }
+            Directory.CreateDirectory(dataPath);
+            Boot(dataPath);
+
+            string line;
+            bool running = true;
+            while (running && (line = Console.ReadLine()) != null)
+            {
+                running = Execute(line, Console.Out);
+            }
+            if (running)
+            {
+                Show(Console.Out);
+            }
+            // The app closes: the scripts hear it, and the engine writes PlayerPrefs on the way out.
+            Application.Quit();
+            PlayerPrefs.Save();
+        }
+
+        public static void Boot(string dataPath)
+        {
+            Host.Reset();
+            Application.persistentDataPath = dataPath;
+            Host.RegisterScene("HomeScene", Scenes.Home);
+            Host.RegisterScene("PlayScene", Scenes.Play);
+            Host.RegisterScene("MapScene", () => Scenes.Plain("MapScene"));
+            Host.RegisterScene("ClubScene", () => Scenes.Plain("ClubScene"));
+            Host.RegisterScene("ShopScene", () => Scenes.Plain("ShopScene"));
+            Host.RegisterScene("CentralScene", () => Scenes.Plain("CentralScene"));
+            Host.RegisterScene("PhotoBoothScene", () => Scenes.Plain("PhotoBoothScene"));
+            Scenes.Managers();
+            SceneManager.LoadScene("HomeScene");
+            Host.Frame();
+        }
+
+        /// <summary>Runs one command line; false once the player quits.</summary>
+        public static bool Execute(string line, TextWriter output)
+        {
+            string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+            {
+                return true;
+            }
+            float seconds;
+            int row, col;
+            switch (words[0])
+            {
+                case "tap":
+                    if (words.Length != 3 || !int.TryParse(words[1], out row) || !int.TryParse(words[2], out col))
+                    {
+                        output.WriteLine(Usage);
+                        return true;
+                    }
+                    Tap(row, col, output);
+                    break;
+                case "click":
+                    if (words.Length < 2)
+                    {
+                        output.WriteLine(Usage);
+                        return true;
+                    }
+                    Click(line.Trim().Substring(5).Trim(), output);
+                    break;
+                case "key":
+                    if (words.Length != 2 || words[1] != "escape")
+                    {
+                        output.WriteLine(Usage);
+                        return true;
+                    }
+                    Host.PressKey(KeyCode.Escape);
+                    Host.Frame();
+                    break;
+                case "wait":
+                    if (words.Length != 2 || !float.TryParse(words[1], System.Globalization.NumberStyles.Float,
+                        System.Globalization.CultureInfo.InvariantCulture, out seconds))
+                    {
+                        output.WriteLine(Usage);
+                        return true;
+                    }
+                    Host.Run(seconds);
+                    return !Host.QuitRequested;
+                case "show":
+                    Show(output);
+                    return true;
+                case "quit":
+                    return false;
+                default:
+                    output.WriteLine(Usage);
+                    return true;
+            }
+            Host.Run(ReactionTime);
+            return !Host.QuitRequested;
+        }
+
+        /// <summary>A finger on the tile: its view's tap gesture fires.</summary>
+        static void Tap(int row, int col, TextWriter output)
+        {
+            GamePlayManager manager = Object.FindObjectOfType<GamePlayManager>();
+            if (manager == null || manager.game == null)
+            {
+                output.WriteLine("no board to tap");
+                return;
+            }
+            Board board = manager.game.board;
+            if (row < 0 || col < 0 || row >= board.Rows || col >= board.Columns)
+            {
+                output.WriteLine("no tile at " + row + " " + col);
+                return;
+            }
+            TileBehaviour view = manager.boardBehaviour.tileBehaviours[board[row, col]];
+            Guard(() => view.GetComponent<TapGesture>().Tap());
+        }
+
+        /// <summary>
+        /// Clicks the active object of that name: its button, or its toggle. While popups are open a finger reaches
+        /// only the newest one.
+        /// </summary>
+        static void Click(string name, TextWriter output)
+        {
+            GameObject target = null;
+            Popup top = null;
+            foreach (GameObject go in ActiveObjects())
+            {
+                if (go.GetComponent<Popup>() != null)
+                {
+                    top = go.GetComponent<Popup>();
+                    target = null;
+                }
+                if (go.name == name && Clickable(go) && (top == null || go.transform.IsChildOf(top.transform)))
+                {
+                    target = go;
+                }
+            }
+            if (target == null)
+            {
+                output.WriteLine("nothing to click named " + name);
+                return;
+            }
+            if (!Interactable(target))
+            {
+                output.WriteLine(name + " is disabled");
+                return;
+            }
+            Button button = target.GetComponent<Button>();
+            Toggle toggle = target.GetComponent<Toggle>();
+            if (button != null)
+            {
+                Guard(() => button.onClick.Invoke());
+            }
+            else
+            {
+                Guard(() => toggle.isOn = !toggle.isOn);
+            }
+        }
+
+        /// <summary>A script's exception is logged and the game goes on, as in the engine.</summary>
+        static void Guard(Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+        }
+
+        /// <summary>The scene, the board, the open popups with their texts and buttons, then the rest of the screen.</summary>
+        public static void Show(TextWriter output)
+        {
+            output.WriteLine("scene: " + SceneManager.GetActiveScene().name);
+            GamePlayManager manager = Object.FindObjectOfType<GamePlayManager>();
+            if (manager != null && manager.game != null)
+            {
+                Board board = manager.game.board;
+                output.Write(board.PrintBoard());
+                for (int row = 0; row < board.Rows; row++)
+                {
+                    var items = new List<string>();
+                    for (int col = 0; col < board.Columns; col++)
+                    {
+                        List<IItemAttachable> onTile = board[row, col].GetItems<IItemAttachable>();
+                        items.Add(onTile.Count == 0 ? "-" : string.Join("+", onTile.ConvertAll(Item)));
+                    }
+                    output.WriteLine("row " + row + ": " + string.Join(" ", items));
+                }
+            }
+            var screenTexts = new List<string>();
+            var screenButtons = new List<string>();
+            foreach (GameObject go in ActiveObjects())
+            {
+                Popup popup = go.GetComponent<Popup>();
+                if (popup != null)
+                {
+                    var texts = new List<string>();
+                    var buttons = new List<string>();
+                    foreach (Transform part in go.GetComponentsInChildren<Transform>())
+                    {
+                        Describe(part.gameObject, texts, buttons);
+                    }
+                    output.WriteLine("popup " + popup.GetType().Name + ": " + string.Join(" | ", texts));
+                    output.WriteLine("  buttons: " + string.Join(", ", buttons));
+                }
+                else if (go.GetComponentInParent<Popup>() == null)
+                {
+                    Describe(go, screenTexts, screenButtons);
+                }
+            }
+            output.WriteLine("texts: " + string.Join(" | ", screenTexts));
+            output.WriteLine("buttons: " + string.Join(", ", screenButtons));
+        }
+
+        static string Item(IItemAttachable item)
+        {
+            return item.GetItemGroup() + "_" + item.GetItemNumber();
+        }
+
+        /// <summary>Notes the object's text (captions go with their button) and the object as a button.</summary>
+        static void Describe(GameObject go, List<string> texts, List<string> buttons)
+        {
+            Text text = go.GetComponent<Text>();
+            if (text != null && text.text.Length > 0 && !IsCaption(go))
+            {
+                texts.Add(text.text.Replace("\n", " "));
+            }
+            InputField field = go.GetComponent<InputField>();
+            if (field != null)
+            {
+                texts.Add(go.name + " [" + field.text + "]");
+            }
+            SpritesHolder icon = go.GetComponent<SpritesHolder>();
+            if (icon != null && !string.IsNullOrEmpty(icon.spriteName))
+            {
+                texts.Add("<" + icon.spriteName + ">");
+            }
+            if (!Clickable(go))
+            {
+                return;
+            }
+            string label = go.name;
+            Text caption = go.GetComponentInChildren<Text>();
+            if (caption != null && caption.text.Length > 0 && caption.text != go.name)
+            {
+                label += " \"" + caption.text + "\"";
+            }
+            Toggle toggle = go.GetComponent<Toggle>();
+            if (toggle != null)
+            {
+                label += toggle.isOn ? " [on]" : " [off]";
+            }
+            buttons.Add(Interactable(go) ? label : label + " (disabled)");
+        }
+
+        /// <summary>Whether the text belongs to a button or toggle (its own, or a parent's).</summary>
+        static bool IsCaption(GameObject go)
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                if (Clickable(t.gameObject))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        static bool Clickable(GameObject go)
+        {
+            return go.GetComponent<Button>() != null || go.GetComponent<Toggle>() != null;
+        }
+
+        static bool Interactable(GameObject go)
+        {
+            return go.GetComponent<Selectable>().interactable;
+        }
+
+        /// <summary>The active objects of the scene and of the kept roots, parents before children.</summary>
+        static IEnumerable<GameObject> ActiveObjects()
+        {
+            var roots = new List<GameObject>(Host.KeptObjects);
+            roots.AddRange(SceneManager.GetActiveScene().GetRootGameObjects());
+            foreach (GameObject root in roots)
+            {
+                foreach (Transform t in root.GetComponentsInChildren<Transform>())
+                {
+                    yield return t.gameObject;
+                }
+            }
+        }
+    }
+}

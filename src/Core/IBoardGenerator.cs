@@ -1,0 +1,7 @@
+namespace IxroMex.Core
+{
+    public interface IBoardGenerator
+    {
+        Board GenerateBoard();
+    }
+}

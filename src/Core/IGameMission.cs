@@ -1,0 +1,8 @@
+namespace IxroMex.Core
+{
+    public interface IGameMission
+    {
+        bool MissionCompleted(Game game);
+        bool IsGameOver(Game game);
+    }
+}

@@ -1,0 +1,7 @@
+namespace IxroMex.Core
+{
+    public interface IGameStateChange
+    {
+        void ChangeState(GameState newState);
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for TouchScript's TouchHit: what a touch layer hit.
+using UnityEngine;
+
+namespace TouchScript.Hit
+{
+    public struct TouchHit
+    {
+        public TouchHit(Transform transform)
+        {
+            Transform = transform;
+        }
+
+        public Transform Transform { get; private set; }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for TouchScript's TouchLayer: a layer that tells what lies under a screen position.
+using TouchScript.Hit;
+using UnityEngine;
+
+namespace TouchScript.Layers
+{
+    public abstract class TouchLayer : MonoBehaviour
+    {
+        public enum LayerHitResult
+        {
+            Hit,
+            Miss
+        }
+
+        public abstract LayerHitResult Hit(Vector2 position, out TouchHit hit);
+    }
+}
