@@ -60,8 +60,6 @@ namespace IxroMex.Graphics
 
         public void Invalidate ()
         {
-            // The flag is never reset here, so after Invalidate LeaderboardsReady stays false even
-            // after a reload.
             dirtyFlag = true;
         }
 
@@ -71,6 +69,7 @@ namespace IxroMex.Graphics
                 .SetSuccessCallback ((JsonData response) => {
                 ReadLeaderboards (socialLeaderboards, response ["social"]);
                 ReadLeaderboards (globalLeaderboards, response ["global"]);
+                dirtyFlag = false;
                 onLeaderboardsReady.Invoke ();
             })
                 .SetFailureCallback ((code, message) => {

@@ -91,7 +91,7 @@ namespace IxroMex.Graphics
             // Remind the closest ready mission
             float? shortestDelay = null;
             var progressManager = GameManager.instance.progressManager;
-            foreach (var mission in progressManager.RecentMissions) {
+            foreach (var mission in progressManager.NewMissions) {
                 var delay = mission.SecondsToReady;
                 // Missions ready sooner than minScheduleTime are skipped, so only one notification
                 // goes out, for the nearest mission at least that far off.

@@ -161,9 +161,7 @@ namespace IxroMex.Graphics
 		{
 			GlobalConfig config = GameManager.instance.baasManager.globalConfig;
 			float overheatingTime = config.Get(GlobalConfig.VarName.overheat_time, this.overheatingTime);
-			// Cooling time is read from the overheat_time key, so a configured overheat time also
-			// replaces the cooling default.
-			float coolingTime = config.Get(GlobalConfig.VarName.overheat_time, this.coolingTime);
+			float coolingTime = config.Get(GlobalConfig.VarName.cooling_time, this.coolingTime);
 			float restingScale = config.Get(GlobalConfig.VarName.resting_scale, this.restingScale);
 
 			if (playing)

@@ -542,6 +542,7 @@ namespace IxroMex.Graphics
         if (setting.itemType != Core.ItemType.None)
         {
           RewardManager.AddReward(setting.itemType, setting.numItems, true, 1);
+          PlayerPrefs.SetString("SocialManager.LastBonus", DateTime.UtcNow.ToString("o"));
           return true;
         }
       }

@@ -15,7 +15,7 @@ namespace IxroMex.UI
 
         protected override void InitPopup(GameObject popup)
         {
-            var guidePopup = popupPrefab.GetComponent<GameGuidePopup>();
+            var guidePopup = popup.GetComponent<GameGuidePopup>();
             guidePopup.headline = headline;
             guidePopup.guideImage = guideImage;
         }

@@ -56,7 +56,7 @@ namespace IxroMex.UI
                     {
                         foreach (Transform target in targetTransforms)
                         {
-                            target.SetLocalRotationZ(Screen.orientation == ScreenOrientation.LandscapeRight ? -90 : 90);
+                            target.SetLocalRotationZ(Screen.orientation == ScreenOrientation.LandscapeRight ? 90 : -90);
                         }
                     }
                     break;
