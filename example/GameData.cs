@@ -57,6 +57,10 @@ namespace Example
         public static LevelConfig Level(string name, int tiles)
         {
             var row = new TileType[tiles];
+            for (int i = 0; i < tiles; i++)
+            {
+                row[i] = TileType.Normal;
+            }
             var board = ScriptableObject.CreateInstance<BoardConfig>();
             board.name = name + "Board";
             board.rows = new[] { new BoardConfig.TileRow(row) };

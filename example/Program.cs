@@ -19,7 +19,7 @@ namespace Example
     public static class Program
     {
         /// <summary>Game time that passes after each command, so the game reacts to it.</summary>
-        const float ReactionTime = 1f;
+        const float ReactionTime = 1.5f;
 
         const string Usage = "commands: tap ROW COL | click NAME | key escape | wait SECONDS | show | quit";
 
@@ -54,11 +54,11 @@ namespace Example
             Application.persistentDataPath = dataPath;
             Host.RegisterScene("HomeScene", Scenes.Home);
             Host.RegisterScene("PlayScene", Scenes.Play);
-            Host.RegisterScene("MapScene", () => Scenes.Plain("MapScene"));
-            Host.RegisterScene("ClubScene", () => Scenes.Plain("ClubScene"));
-            Host.RegisterScene("ShopScene", () => Scenes.Plain("ShopScene"));
-            Host.RegisterScene("CentralScene", () => Scenes.Plain("CentralScene"));
-            Host.RegisterScene("PhotoBoothScene", () => Scenes.Plain("PhotoBoothScene"));
+            Host.RegisterScene("MapScene", Scenes.Plain);
+            Host.RegisterScene("ClubScene", Scenes.Plain);
+            Host.RegisterScene("ShopScene", Scenes.Plain);
+            Host.RegisterScene("CentralScene", Scenes.Plain);
+            Host.RegisterScene("PhotoBoothScene", Scenes.Plain);
             Scenes.Managers();
             SceneManager.LoadScene("HomeScene");
             Host.Frame();

@@ -9,7 +9,7 @@ namespace Example
         /// A scene that holds only what every scene has (a Canvas for popups, the camera, the music) and a way home;
         /// its own content is still to come.
         /// </summary>
-        public static void Plain(string name)
+        public static void Plain()
         {
             GameObject canvas = Build.Canvas();
             Common();
