@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using IxroMex.BackEnd;
 using IxroMex.BackEnd.BrainCloud;
-using IxroMex.Config;
 using IxroMex.Core;
 using IxroMex.Utils;
 using LitJson;
@@ -11,9 +10,8 @@ namespace IxroMex.Graphics
 {
     /// <summary>
     /// Owns the brainCloud session: signs in with the network the profile is linked to, links social
-    /// networks, and runs the other managers' backend actions once signed in. Each sign-in first
-    /// sends the player's unsent changes, then takes the player record, achievements and config from
-    /// the backend.
+    /// networks, and runs the other managers' backend actions once signed in. Each sign-in takes the
+    /// player record, achievements and config from the backend.
     /// </summary>
     public class BrainCloudManager : MonoBehaviour
     {
@@ -21,7 +19,6 @@ namespace IxroMex.Graphics
         /// Coins promised for linking a social network while the config has no login_reward_coins.
         /// </summary>
         public int defaultLoginRewardCoins = 100;
-        public LocalAchievementsSetting localAchievements;
 
         public PlayerGamification gamification;
 
@@ -59,17 +56,10 @@ namespace IxroMex.Graphics
 
         public int SocialConnectRewardCoins => globalConfig.Get(GlobalConfig.VarName.login_reward_coins, defaultLoginRewardCoins);
 
-        /// <summary>
-        /// The local achievements stand in until the backend's are loaded.
-        /// </summary>
         public void Load()
         {
             gamification = new PlayerGamification();
             gamification.Load();
-            if (localAchievements != null)
-            {
-                gamification.SetDefaultAchievments(localAchievements.achievements);
-            }
         }
 
         /// <summary>
@@ -85,8 +75,8 @@ namespace IxroMex.Graphics
         }
 
         /// <summary>
-        /// Links the network to the current account, signing in first when needed. The linked profile
-        /// replaces the local identity and the promised coins are rewarded; a failure shows an error.
+        /// Links the network to the current account, signing in first when needed. The profile
+        /// records the network and the promised coins are rewarded; a failure shows an error.
         /// A call while signing in or linking is ignored.
         /// </summary>
         public void SocialConnect(PlayerProfile.SocialNetwork network)
@@ -99,7 +89,7 @@ namespace IxroMex.Graphics
             PopupManager.ProgressPopup("Connecting");
 
             BCApiBase connector = network == PlayerProfile.SocialNetwork.Twitter ? (BCApiBase)new BCTwitterConnect() : new BCFacebookConnect();
-            connector.SetSuccessCallback(data => OnSocialConnected(connector, data))
+            connector.SetSuccessCallback(data => OnSocialConnected(connector))
                 .SetFailureCallback(OnSocialConnectFailed);
             RunAuthenticatedAction(connector);
         }
@@ -154,28 +144,12 @@ namespace IxroMex.Graphics
         }
 
         /// <summary>
-        /// Unsent changes go up first and the sign-in is repeated, so only a record read while in sync
-        /// replaces the local player. The waiting actions run once the player is updated.
+        /// The record replaces the local player; the waiting actions run once the player is updated.
         /// </summary>
         private void OnAuthenticated(BCApiBase authenticator, JsonData data)
         {
             IsOnline = true;
             PlayerManager playerManager = GameManager.instance.playerManager;
-            if (!playerManager.playerData.IsSynched)
-            {
-                CreateSync(playerManager.playerData)
-                    .SetSuccessCallback(response =>
-                    {
-                        playerManager.playerData.SetDirty();
-                        playerManager.playerData.ResetSynch();
-                        playerManager.playerData.Save();
-                        StartAuthentication();
-                    })
-                    .SetFailureCallback(OnAuthenticationFailed)
-                    .Execute();
-                return;
-            }
-
             playerManager.SetNetwork(authenticator.network, authenticator.externalId);
             playerManager.UpdatePlayerData(data);
             GameManager.instance.progressManager.UpdatePlayerData(data);
@@ -207,16 +181,18 @@ namespace IxroMex.Graphics
         }
 
         /// <summary>
-        /// The script's answer is the linked profile: profileId, playerName and pictureUrl.
+        /// The profile is saved with the network, since SetNetwork alone does not mark it changed.
         /// </summary>
-        private void OnSocialConnected(BCApiBase connector, JsonData data)
+        private void OnSocialConnected(BCApiBase connector)
         {
             connecting = false;
             PopupManager.DismissProgressPopup();
 
             PlayerManager playerManager = GameManager.instance.playerManager;
             playerManager.SetNetwork(connector.network, connector.externalId);
-            playerManager.UpdatePlayerProfile(data);
+            playerManager.playerProfile.SetDirty();
+            playerManager.playerProfile.Save();
+            playerManager.onProfileUpdate.Invoke();
             RewardManager.AddReward(ItemType.Coin, SocialConnectRewardCoins, true, 0);
 
             GameManager.instance.socialManager.LoadData(true);
@@ -228,43 +204,6 @@ namespace IxroMex.Graphics
             connecting = false;
             PopupManager.DismissProgressPopup();
             PopupManager.ErrorPoup("Login", error);
-        }
-
-        /// <summary>
-        /// The changes not yet sent: the experience, the unsent statistics, and the amount awarded minus
-        /// consumed of each item the backend keeps, as statistics (hints, shuffles, ten seconds) or as
-        /// currency (coins, diamonds).
-        /// </summary>
-        private static BCApiBase CreateSync(PlayerState playerData)
-        {
-            PlayerStats stats = playerData.UnsynchStats;
-            return new BCScriptRunner("SyncPlayerState")
-                .AddParam("experienceLevel", playerData.ExpLevel)
-                .AddParam("experiencePoints", playerData.ExpPoints)
-                .AddParamGroup("statistics")
-                .AddParam("stars", stats.stars)
-                .AddParam("playedTime", stats.playedTime)
-                .AddParam("completeMissions", stats.completeMissions)
-                .AddParam("oneStarMissions", stats.oneStarMissions)
-                .AddParam("twoStarsMissions", stats.twoStarsMissions)
-                .AddParam("threeStarsMissions", stats.threeStarsMissions)
-                .AddParam("collectedCandy", stats.collectedCandy)
-                .AddParam("collectedBadges", stats.collectedBadges)
-                .AddParam("usedHints", stats.usedHints)
-                .AddParam("usedShuffles", stats.usedShuffles)
-                .AddParam("usedTenSeconds", stats.usedTenSeconds)
-                .AddParam("hints", Change(playerData, ItemType.Hint))
-                .AddParam("shuffles", Change(playerData, ItemType.Shuffle))
-                .AddParam("tenseconds", Change(playerData, ItemType.TenSeconds))
-                .AddParamGroup("currency")
-                .AddParam("BasicCoin", Change(playerData, ItemType.Coin))
-                .AddParam("Diamond", Change(playerData, ItemType.Diamond));
-        }
-
-        private static int Change(PlayerState playerData, ItemType itemType)
-        {
-            PlayerItem item = playerData.GetInventory(itemType);
-            return item.awarded - item.consumed;
         }
 
         /// <summary>
