@@ -54,11 +54,11 @@ namespace Example
             Application.persistentDataPath = dataPath;
             Host.RegisterScene("HomeScene", Scenes.Home);
             Host.RegisterScene("PlayScene", Scenes.Play);
-            Host.RegisterScene("MapScene", Scenes.Plain);
-            Host.RegisterScene("ClubScene", Scenes.Plain);
-            Host.RegisterScene("ShopScene", Scenes.Plain);
-            Host.RegisterScene("CentralScene", Scenes.Plain);
-            Host.RegisterScene("PhotoBoothScene", Scenes.Plain);
+            Host.RegisterScene("MapScene", Scenes.Map);
+            Host.RegisterScene("ClubScene", Scenes.Club);
+            Host.RegisterScene("ShopScene", Scenes.Shop);
+            Host.RegisterScene("CentralScene", Scenes.Central);
+            Host.RegisterScene("PhotoBoothScene", Scenes.PhotoBooth);
             Scenes.Managers();
             SceneManager.LoadScene("HomeScene");
             Host.Frame();
@@ -123,7 +123,7 @@ namespace Example
             return !Host.QuitRequested;
         }
 
-        /// <summary>A finger on the tile: its view's tap gesture fires.</summary>
+        /// <summary>A finger on the tile: its view's tap gesture fires. An open popup covers the board.</summary>
         static void Tap(int row, int col, TextWriter output)
         {
             GamePlayManager manager = Object.FindObjectOfType<GamePlayManager>();
@@ -138,17 +138,24 @@ namespace Example
                 output.WriteLine("no tile at " + row + " " + col);
                 return;
             }
+            if (Object.FindObjectOfType<Popup>() != null)
+            {
+                output.WriteLine("a popup covers the board");
+                return;
+            }
             TileBehaviour view = manager.boardBehaviour.tileBehaviours[board[row, col]];
             Guard(() => view.GetComponent<TapGesture>().Tap());
         }
 
         /// <summary>
-        /// Clicks the active object of that name: its button, or its toggle. While popups are open a finger reaches
-        /// only the newest one.
+        /// Clicks the active object of that name: its button, its toggle, or a press on it (a map spot); else the one
+        /// whose caption reads so (rows of a list share their names). While popups are open a finger reaches only the
+        /// newest one.
         /// </summary>
         static void Click(string name, TextWriter output)
         {
             GameObject target = null;
+            GameObject captioned = null;
             Popup top = null;
             foreach (GameObject go in ActiveObjects())
             {
@@ -156,12 +163,22 @@ namespace Example
                 {
                     top = go.GetComponent<Popup>();
                     target = null;
+                    captioned = null;
                 }
-                if (go.name == name && Clickable(go) && (top == null || go.transform.IsChildOf(top.transform)))
+                if (!Clickable(go) || (top != null && !go.transform.IsChildOf(top.transform)))
+                {
+                    continue;
+                }
+                if (go.name == name)
                 {
                     target = go;
                 }
+                else if (go.GetComponentInChildren<Text>() != null && go.GetComponentInChildren<Text>().text == name)
+                {
+                    captioned = go;
+                }
             }
+            target = target ?? captioned;
             if (target == null)
             {
                 output.WriteLine("nothing to click named " + name);
@@ -178,9 +195,13 @@ namespace Example
             {
                 Guard(() => button.onClick.Invoke());
             }
-            else
+            else if (toggle != null)
             {
                 Guard(() => toggle.isOn = !toggle.isOn);
+            }
+            else
+            {
+                Guard(() => target.GetComponent<PressGesture>().Press());
             }
         }
 
@@ -197,7 +218,10 @@ namespace Example
             }
         }
 
-        /// <summary>The scene, the board, the open popups with their texts and buttons, then the rest of the screen.</summary>
+        /// <summary>
+        /// The scene, the board (a selected tile's items in brackets), the open popups with their texts and buttons, then
+        /// the rest of the screen.
+        /// </summary>
         public static void Show(TextWriter output)
         {
             output.WriteLine("scene: " + SceneManager.GetActiveScene().name);
@@ -212,7 +236,8 @@ namespace Example
                     for (int col = 0; col < board.Columns; col++)
                     {
                         List<IItemAttachable> onTile = board[row, col].GetItems<IItemAttachable>();
-                        items.Add(onTile.Count == 0 ? "-" : string.Join("+", onTile.ConvertAll(Item)));
+                        string tile = onTile.Count == 0 ? "-" : string.Join("+", onTile.ConvertAll(Item));
+                        items.Add(Array.IndexOf(manager.game.SelectedTiles, board[row, col]) < 0 ? tile : "(" + tile + ")");
                     }
                     output.WriteLine("row " + row + ": " + string.Join(" ", items));
                 }
@@ -247,11 +272,11 @@ namespace Example
             return item.GetItemGroup() + "_" + item.GetItemNumber();
         }
 
-        /// <summary>Notes the object's text (captions go with their button) and the object as a button.</summary>
+        /// <summary>Notes the object's text unless switched off (captions go with their button) and the object as a button.</summary>
         static void Describe(GameObject go, List<string> texts, List<string> buttons)
         {
             Text text = go.GetComponent<Text>();
-            if (text != null && text.text.Length > 0 && !IsCaption(go))
+            if (text != null && text.enabled && text.text.Length > 0 && !IsCaption(go))
             {
                 texts.Add(text.text.Replace("\n", " "));
             }
@@ -298,12 +323,14 @@ namespace Example
 
         static bool Clickable(GameObject go)
         {
-            return go.GetComponent<Button>() != null || go.GetComponent<Toggle>() != null;
+            return go.GetComponent<Button>() != null || go.GetComponent<Toggle>() != null || go.GetComponent<PressGesture>() != null;
         }
 
+        /// <summary>A switched-off button takes no click either.</summary>
         static bool Interactable(GameObject go)
         {
-            return go.GetComponent<Selectable>().interactable;
+            Selectable selectable = go.GetComponent<Selectable>();
+            return selectable == null || selectable.interactable && selectable.enabled;
         }
 
         /// <summary>The active objects of the scene and of the kept roots, parents before children.</summary>

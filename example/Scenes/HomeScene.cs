@@ -26,6 +26,9 @@ namespace Example
             home.AddComponent<SceneTransition>();
             home.AddComponent<PopupOpener>().popupPrefab = DogChooser(prefabs);
             Build.Button(canvas, "Play", scene.StartPlaying);
+            var club = Build.Add<SceneTransition>(canvas, "Club");
+            club.scene = "ClubScene";
+            club.gameObject.AddComponent<Button>().onClick.AddListener(club.PerformTransition);
 
             var identity = Build.Add<PlayerIdentity>(canvas, "Identity");
             identity.displayNameText = Build.Label(identity.gameObject, "Name");
@@ -37,27 +40,47 @@ namespace Example
             identity.onlineStatus = Build.Add<ChildrenStateSwaper>(identity.gameObject, "Online");
             identity.loginOpener = Build.Opener<PopupOpener>(identity.gameObject, "LoginOpener", Login(prefabs));
 
-            var ranking = Build.Add<PlayerRankingUI>(canvas, "Ranking");
-            ranking.levelProgress = Bar(ranking.gameObject, "LevelBar");
-            ranking.currentLevelHolder = Build.Counter(ranking.gameObject, "Level", "Level {0}");
-            ranking.nextLevelHolder = Build.Counter(ranking.gameObject, "NextLevel", "next: level {0}");
-            ranking.levelUpDialog = GameData.Dialog(prefabs, "LevelUpDialog", "Level up! Well done!");
-            ranking.levelUpSound = ranking.gameObject.AddComponent<AudioSource>();
+            Ranking(canvas, prefabs);
 
-            var inventory = Build.Add<PlayerInventoryUI>(canvas, "Inventory");
-            inventory.counterHolders = new[]
-            {
-                Stock(inventory.gameObject, ItemType.Coin, "Coins"),
-                Stock(inventory.gameObject, ItemType.Diamond, "Diamonds"),
-                Stock(inventory.gameObject, ItemType.Hint, "Hints"),
-                Stock(inventory.gameObject, ItemType.Shuffle, "Shuffles"),
-                Stock(inventory.gameObject, ItemType.TenSeconds, "TenSeconds"),
-            };
+            Inventory(canvas);
+            Settings(canvas, prefabs);
+            SpinButton(canvas, prefabs);
+            Social(canvas, prefabs);
+            var shop = Build.Add<SceneTransition>(canvas, "Shop");
+            shop.scene = "ShopScene";
+            shop.gameObject.AddComponent<Button>().onClick.AddListener(shop.PerformTransition);
             Build.Wake();
         }
 
-        /// <summary>What every scene has: the main camera and the background music with its equalizer.</summary>
-        static void Common()
+        /// <summary>Spin is on while a rewarded video is ready; after the video the wheel opens, and Turn spins it.</summary>
+        static void SpinButton(GameObject canvas, GameObject prefabs)
+        {
+            AnimatedButton button = Build.Animated(canvas, "Spin");
+            button.gameObject.AddComponent<AudioSource>();
+            var spin = button.gameObject.AddComponent<SpinButtonUI>();
+            button.onClick.AddListener(spin.VideoRewardSpin);
+            spin.bonusSound = GameData.Clip();
+            spin.adNoticeAnimator = button.gameObject.AddComponent<Animator>();
+
+            var popup = Build.Popup<Popup>(prefabs, "SpinPopup");
+            Build.Label(popup.gameObject, "Title", "Spin the wheel!");
+            var wheel = Build.Add<SpinWheel>(popup.gameObject, "Wheel");
+            wheel.bonusGenerator = GameData.WheelBonus();
+            wheel.giftboxBonusGenerator = GameData.GiftBoxBonus();
+            wheel.bonusItems = new SpinWheel.BonusItem[wheel.bonusGenerator.bonusSettings.Length];
+            for (int i = 0; i < wheel.bonusItems.Length; i++)
+            {
+                bool giftBox = wheel.bonusGenerator.bonusSettings[i].itemType == ItemType.BonusItem;
+                wheel.bonusItems[i] = new SpinWheel.BonusItem { bonusIndex = i, giftBox = giftBox ? 1 : 0 };
+            }
+            wheel.AnimationCurve = new AnimationCurve();
+            AnimatedButton turn = Build.Animated(popup.gameObject, "Turn", wheel.Spin);
+            turn.onClick.AddListener(turn.Disable);
+            spin.popupPrefab = popup.gameObject;
+        }
+
+        /// <summary>What every scene has: the main camera (returned) and the background music with its equalizer.</summary>
+        static GameObject Common()
         {
             GameObject camera = Build.Root("Main Camera");
             camera.tag = "MainCamera";
@@ -66,6 +89,18 @@ namespace Example
             GameObject music = Build.Root("BackgroundMusic");
             music.tag = "BackgroundMusic";
             music.AddComponent<SoundEqualizer>().backgroundMusic = music.AddComponent<AudioSource>();
+            return camera;
+        }
+
+        /// <summary>The player's level and level bar; a level-up opens the dog's level-up dialog.</summary>
+        static void Ranking(GameObject canvas, GameObject prefabs)
+        {
+            var ranking = Build.Add<PlayerRankingUI>(canvas, "Ranking");
+            ranking.levelProgress = Bar(ranking.gameObject, "LevelBar");
+            ranking.currentLevelHolder = Build.Counter(ranking.gameObject, "Level", "Level {0}");
+            ranking.nextLevelHolder = Build.Counter(ranking.gameObject, "NextLevel", "next: level {0}");
+            ranking.levelUpDialog = GameData.Dialog(prefabs, "LevelUpDialog", "Level up! Well done!");
+            ranking.levelUpSound = ranking.gameObject.AddComponent<AudioSource>();
         }
 
         /// <summary>A progress bar: its fill is sized by the value.</summary>
@@ -76,6 +111,20 @@ namespace Example
             var bar = go.AddComponent<ProgressBar>();
             bar.progressTransform = Build.Child(go, "Fill").AddComponent<RectTransform>();
             return bar;
+        }
+
+        /// <summary>The player's item counts.</summary>
+        static void Inventory(GameObject canvas)
+        {
+            var inventory = Build.Add<PlayerInventoryUI>(canvas, "Inventory");
+            inventory.counterHolders = new[]
+            {
+                Stock(inventory.gameObject, ItemType.Coin, "Coins"),
+                Stock(inventory.gameObject, ItemType.Diamond, "Diamonds"),
+                Stock(inventory.gameObject, ItemType.Hint, "Hints"),
+                Stock(inventory.gameObject, ItemType.Shuffle, "Shuffles"),
+                Stock(inventory.gameObject, ItemType.TenSeconds, "TenSeconds"),
+            };
         }
 
         /// <summary>An item count, shown with its name.</summary>
@@ -109,15 +158,31 @@ namespace Example
             return chooser.gameObject;
         }
 
-        /// <summary>The dog's name comes filled in; Confirm takes it.</summary>
+        /// <summary>The dog's name comes filled in; Confirm takes it, and is switched off while the name is empty.</summary>
         static DogSetupPopup DogSetup(GameObject prefabs)
         {
             var popup = Build.Popup<DogSetupPopup>(prefabs, "DogSetupPopup");
             popup.headline = Build.Label(popup.gameObject, "Breed");
             popup.dogNameField = Build.Add<InputField>(popup.gameObject, "DogName");
             popup.dogNameField.text = "Buddy";
-            popup.okButton = Build.Button(popup.gameObject, "Confirm", popup.Confirm).gameObject.AddComponent<StateSwapper>();
+            popup.dogNameField.onValueChanged.AddListener(popup.Validate);
+            var confirm = Build.Button(popup.gameObject, "Confirm", popup.Confirm);
+            var ok = confirm.gameObject.AddComponent<EnableSwapper>();
+            ok.targets = new MonoBehaviour[] { confirm };
+            popup.okButton = ok;
             return popup;
+        }
+
+        /// <summary>The inspector's call of the name field's value change, which passes no text.</summary>
+        static void Validate(this DogSetupPopup popup, string name)
+        {
+            popup.Validate();
+        }
+
+        /// <summary>The inspector's persistent call: SetInteractable(false), so a video gives one spin.</summary>
+        static void Disable(this AnimatedButton button)
+        {
+            button.SetInteractable(false);
         }
 
         /// <summary>The inspector's persistent call: the gender toggle sets the opener's chosenDogMale.</summary>

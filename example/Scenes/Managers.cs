@@ -71,6 +71,10 @@ namespace Example
 
             var iap = go.AddComponent<IAPManager>();
             iap.comboSetting = GameData.Products();
+            for (int i = 0; i < iap.comboSetting.products.Length; i++)
+            {
+                iap.comboSetting.products[i].listItemPrefab = ComboItem(prefabs, iap.comboSetting.products[i]);
+            }
 
             var manager = go.AddComponent<GameManager>();
             manager.baasManager = baas;

@@ -3,7 +3,9 @@ using IxroMex.Core;
 using IxroMex.Graphics;
 using IxroMex.UI;
 using Ricimi;
+using SWS;
 using UnityEngine;
+using UnityEngine.AI;
 using UnityEngine.UI;
 
 namespace Example
@@ -22,39 +24,131 @@ namespace Example
 
             GameObject root = Build.Root("GamePlay");
             var play = root.AddComponent<GamePlayManager>();
+            PlaySounds(root);
             Build.Add<BoardBehaviour>(root, "Board").tilePrefab = Build.Add<TileBehaviour>(prefabs, "Tile");
             play.timeSetting = GameData.Timing();
             play.playSetting = GameData.Play();
             play.attentionTrigger = new RandomTrigger(5f, 10f);
-            play.classicLimitIntro = GameData.Dialog(prefabs, "ClassicLimitIntro", "A challenge! Bring the items you want to use.");
+            play.classicLimitIntro = GameData.Dialog(prefabs, "ClassicLimitIntro", "A challenge! Win it with three stars to unlock the card.", "Bring the items you want to use.");
+            play.classicLimitIntro.subtitles[0].delay = 0;
             play.gameOverOpener = Build.Opener<PopupOpener>(root, "GameOverOpener", GameOver(prefabs));
             play.gameCompleteOpener = Build.Opener<PopupOpener>(root, "CompleteOpener", MissionComplete(prefabs));
             play.gameReviveOpener = Build.Opener<PopupOpener>(root, "ReviveOpener", GameRevive(prefabs));
             play.challengeCompleteOpener = Build.Opener<PopupOpener>(root, "ChallengeOpener", ChallengeComplete(prefabs));
-            play.inventoryOpener = Build.Opener<PopupOpener>(root, "InventoryOpener", Build.Popup<PlayingInventoryPopup>(prefabs, "PlayingInventoryPopup", false));
-            var inventoryPopup = play.inventoryOpener.popupPrefab.GetComponent<PlayingInventoryPopup>();
-            inventoryPopup.itemHolders = new PlayingInventoryPopup.ItemHolder[0];
-            Build.Button(inventoryPopup.gameObject, "Start", inventoryPopup.ConfirmPlay, inventoryPopup.Close);
+            play.inventoryOpener = Build.Opener<PopupOpener>(root, "InventoryOpener", PlayingInventory(prefabs));
             play.classicGameSwapper = Build.Add<ClassicGameSwapper>(root, "ClassicSwapper");
             play.classicGameSwapper.disableButtons = new AnimatedButton[0];
             play.classicGameSwapper.disableStates = new StateSwapper[0];
 
             PlayTimeBar timeBar = TimeBar(canvas);
-            Build.Add<GameMissionsUI>(canvas, "Missions").counterPrefabs = new CollectiblesUI.PrefabSetting[0];
+            Build.Add<GameMissionsUI>(canvas, "Missions").counterPrefabs = new[]
+            {
+                new CollectiblesUI.PrefabSetting { collectibleConfig = GameData.Candies, counterPrefab = MissionCounter(prefabs, "Candies", true) },
+            };
 
             var items = Build.Add<GameInventoryUI>(canvas, "PowerItems");
             var hint = PowerItem<HintItem>(items.gameObject, "Hint");
             hint.itemIntroDialog = GameData.Dialog(prefabs, "HintIntro", "A hint shows you a pair that matches.");
             var shuffle = PowerItem<ShuffleItem>(items.gameObject, "Shuffle");
+            shuffle.itemIntroDialog = GameData.Dialog(prefabs, "ShuffleIntro", "A shuffle mixes the board up.");
             var freezer = PowerItem<TimeFreezerItem>(items.gameObject, "TenSeconds");
+            freezer.itemIntroDialog = GameData.Dialog(prefabs, "TenSecondsIntro", "Ten seconds turns the clock back.");
             freezer.playTimeBar = timeBar;
             items.counterHolders = new[] { Stock(ItemType.Hint, hint), Stock(ItemType.Shuffle, shuffle), Stock(ItemType.TenSeconds, freezer) };
 
+            PlayDog(canvas, prefabs);
+            var help = Build.Add<HelpButton>(canvas, "Help");
+            help.helpDialog = GameData.Dialog(prefabs, "HelpDialog", "Tap two same items that a line with at most two turns can join.");
+            help.gameObject.AddComponent<Button>().onClick.AddListener(help.ShowHelp);
             var pause = Build.Opener<PopupOpener>(canvas, "Pause", GamePause(prefabs));
             pause.gameObject.AddComponent<Button>().onClick.AddListener(pause.PauseGame);
             pause.GetComponent<Button>().onClick.AddListener(pause.OpenPopup);
             pause.onPopupClosed.AddListener(pause.ResumeGame);
             Build.Wake();
+        }
+
+        /// <summary>
+        /// The dog beside the board: it roams, comes to watch the board and reacts to the match; SummonDog calls it
+        /// over (not in crazy missions). Its two paths move it.
+        /// </summary>
+        static void PlayDog(GameObject canvas, GameObject prefabs)
+        {
+            GameObject go = Build.Root("Dog");
+            go.AddComponent<NavMeshAgent>();
+            var dog = go.AddComponent<DogNPCBehaviour>();
+            dog.dogBreedSetting = GameData.DogBreeds(prefabs);
+            dog.neutralAction = new DogNPCBehaviour.NeutralAction { actions = new[] { "walk", "idle", "smell", "sleep" } };
+            dog.vantageAction = new DogNPCBehaviour.VantageAction();
+            dog.summonAction = new DogNPCBehaviour.SummonAction();
+            dog.movement = new DogNPCBehaviour.MovePath { randomPath = DogPath(go, -4, 4), vantagePath = DogPath(go, 3, 5) };
+            dog.barkSound = go.AddComponent<AudioSource>();
+            Build.Button(canvas, "SummonDog", dog.Summon).gameObject.AddComponent<DogSummonButton>();
+        }
+
+        /// <summary>A path of two waypoints, at x = from and x = to.</summary>
+        static navMove DogPath(GameObject dog, float from, float to)
+        {
+            var path = dog.AddComponent<navMove>();
+            path.waypoints = new[] { Build.Child(dog, "Waypoint").transform, Build.Child(dog, "Waypoint").transform };
+            path.waypoints[0].position = new Vector3(from, 0, 0);
+            path.waypoints[1].position = new Vector3(to, 0, 0);
+            return path;
+        }
+
+        /// <summary>
+        /// A challenge's items: per power item what the player has, what is taken, and a Take button that takes up
+        /// to three; Start moves the taken ones into the playing inventory and starts the match.
+        /// </summary>
+        static PlayingInventoryPopup PlayingInventory(GameObject prefabs)
+        {
+            var popup = Build.Popup<PlayingInventoryPopup>(prefabs, "PlayingInventoryPopup", false);
+            GameObject go = popup.gameObject;
+            Build.Label(go, "Title", "Take items along");
+            ItemType[] types = { ItemType.Hint, ItemType.Shuffle, ItemType.TenSeconds };
+            popup.itemHolders = new PlayingInventoryPopup.ItemHolder[types.Length];
+            for (int i = 0; i < types.Length; i++)
+            {
+                string name = types[i].ToString();
+                var slider = Build.Add<Slider>(go, name + "Slider");
+                slider.onValueChanged.AddListener(popup.Restock);
+                Build.Button(go, "Take" + name, slider.TakeThree);
+                popup.itemHolders[i] = new PlayingInventoryPopup.ItemHolder
+                {
+                    itemType = types[i], maxItems = 3, quantitySlider = slider, stateSwapper = Build.Add<StateSwapper>(go, name + "State"),
+                    availableCounter = Build.Counter(go, name + "Left", name + " {0}"), chosenCounter = Build.Counter(go, name + "Taken", "taken {0}"),
+                };
+            }
+            Build.Button(go, "Start", popup.ConfirmPlay, popup.Close);
+            return popup;
+        }
+
+        /// <summary>The inspector's persistent call of a Take button: the slider's value = 3 (it keeps to its range).</summary>
+        static void TakeThree(this Slider slider)
+        {
+            slider.value = 3;
+        }
+
+        /// <summary>The inspector's persistent call of a slider: the popup's UpdateStock.</summary>
+        static void Restock(this PlayingInventoryPopup popup, float taken)
+        {
+            popup.UpdateStock();
+        }
+
+        /// <summary>A mission's counter, "collected/target"; in play each collected item is spawned and flies to it.</summary>
+        static GameObject MissionCounter(GameObject prefabs, string name, bool inPlay)
+        {
+            var counter = Build.Add<MissionCounter>(prefabs, name + "Counter");
+            counter.gameObject.AddComponent<Animator>();
+            counter.gameObject.AddComponent<AnimationTrigger>();
+            Build.Label(counter.gameObject, "Title", name);
+            Build.Counter(counter.gameObject, name);
+            if (inPlay)
+            {
+                var item = Build.Add<CollectibleItemBehaviour>(prefabs, name + "Item");
+                item.gameObject.AddComponent<Rigidbody2D>();
+                counter.gameObject.AddComponent<CollectibleBehaviour>().collectibleItemPrefab = item.gameObject;
+            }
+            return counter.gameObject;
         }
 
         /// <summary>A power item button that shows its stock; the stock turns it off at zero.</summary>
@@ -82,6 +176,7 @@ namespace Example
             bar.starInstance = Build.Child(bar.starsHolder.gameObject, "Star");
             bar.starInstance.AddComponent<RectTransform>();
             bar.starInstance.AddComponent<Animator>();
+            Build.Label(bar.starInstance, "StarMark", "*");
             bar.starInstance.SetActive(false);
             bar.highlightingToggle = Build.Add<AnimationToggle>(bar.gameObject, "Highlight");
             bar.highlightingToggle.gameObject.AddComponent<Animator>();
@@ -109,7 +204,7 @@ namespace Example
         static GameOverPopup GameOver(GameObject prefabs)
         {
             var popup = Build.Popup<GameOverPopup>(prefabs, "GameOverPopup", false);
-            Build.Label(popup.gameObject, "Title", "Time is up!");
+            Build.Label(popup.gameObject, "Title", "Game over!");
             popup.quitSceneTransition = popup.gameObject.AddComponent<SceneTransition>();
             popup.quitSceneTransition.scene = "MapScene";
             Build.Button(popup.gameObject, "Quit", popup.OnQuit, popup.quitSceneTransition.PerformTransition);
@@ -125,7 +220,10 @@ namespace Example
             popup.missionNumberHolder = Build.Counter(go, "Mission", "Mission {0}");
             popup.archieveStars = Stars(go);
             popup.collectibleCounters = Build.Add<CollectiblesUI>(go, "Collectibles");
-            popup.collectibleCounters.counterPrefabs = new CollectiblesUI.PrefabSetting[0];
+            popup.collectibleCounters.counterPrefabs = new[]
+            {
+                new CollectiblesUI.PrefabSetting { collectibleConfig = GameData.Candies, counterPrefab = MissionCounter(prefabs, "Candies", false) },
+            };
             popup.expCounter = Build.Counter(go, "Exp", "+{0} exp");
             popup.coinsCounter = Build.Counter(go, "Coins", "+{0} coins");
             popup.crazyGameHolder = Build.Label(go, "Crazy", "Crazy mission!").gameObject;

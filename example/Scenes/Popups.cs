@@ -27,24 +27,26 @@ namespace Example
             return popup;
         }
 
+        /// <summary>A network's button connects that network and closes the popup.</summary>
         static LoginPopup Login(GameObject prefabs)
         {
             var popup = Build.Popup<LoginPopup>(prefabs, "LoginPopup");
             popup.buttonGroup = Build.Child(popup.gameObject, "Networks");
-            Build.Button(popup.buttonGroup, "Facebook", popup.ConnectFacebook);
-            Build.Button(popup.buttonGroup, "Twitter", popup.ConnectTwitter);
+            Build.Button(popup.buttonGroup, "Facebook", popup.ConnectFacebook, popup.Close);
+            Build.Button(popup.buttonGroup, "Twitter", popup.ConnectTwitter, popup.Close);
             popup.loginStatus = Build.Label(popup.gameObject, "Status", "Logging in...").gameObject;
             popup.loginStatus.SetActive(false);
             return popup;
         }
 
+        /// <summary>A network's button connects that network and closes the popup.</summary>
         static LoginReminderPopup LoginReminder(GameObject prefabs)
         {
             var popup = Build.Popup<LoginReminderPopup>(prefabs, "LoginReminderPopup");
             Build.Label(popup.gameObject, "Message", "Connect your account and get coins");
             popup.rewardCounter = Build.Counter(popup.gameObject, "Reward", "+{0} coins");
-            Build.Button(popup.gameObject, "Facebook", popup.ConnectFacebook);
-            Build.Button(popup.gameObject, "Twitter", popup.ConnectTwitter);
+            Build.Button(popup.gameObject, "Facebook", popup.ConnectFacebook, popup.Close);
+            Build.Button(popup.gameObject, "Twitter", popup.ConnectTwitter, popup.Close);
             return popup;
         }
 

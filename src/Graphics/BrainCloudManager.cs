@@ -10,8 +10,9 @@ namespace IxroMex.Graphics
 {
     /// <summary>
     /// Owns the brainCloud session: signs in with the network the profile is linked to, links social
-    /// networks, and runs the other managers' backend actions once signed in. Each sign-in takes the
-    /// player record, achievements and config from the backend.
+    /// networks, and runs the other managers' backend actions once signed in. Each sign-in first
+    /// sends the player's unsent changes, then takes the player record, achievements and config from
+    /// the backend.
     /// </summary>
     public class BrainCloudManager : MonoBehaviour
     {
@@ -144,12 +145,28 @@ namespace IxroMex.Graphics
         }
 
         /// <summary>
-        /// The record replaces the local player; the waiting actions run once the player is updated.
+        /// Unsent changes go up first and the sign-in is repeated, so only a record read while in sync
+        /// replaces the local player. The waiting actions run once the player is updated.
         /// </summary>
         private void OnAuthenticated(BCApiBase authenticator, JsonData data)
         {
             IsOnline = true;
             PlayerManager playerManager = GameManager.instance.playerManager;
+            if (!playerManager.playerData.IsSynched)
+            {
+                CreateSync(playerManager.playerData)
+                    .SetSuccessCallback(response =>
+                    {
+                        playerManager.playerData.SetDirty();
+                        playerManager.playerData.ResetSynch();
+                        playerManager.playerData.Save();
+                        StartAuthentication();
+                    })
+                    .SetFailureCallback(OnAuthenticationFailed)
+                    .Execute();
+                return;
+            }
+
             playerManager.SetNetwork(authenticator.network, authenticator.externalId);
             playerManager.UpdatePlayerData(data);
             GameManager.instance.progressManager.UpdatePlayerData(data);
@@ -204,6 +221,43 @@ namespace IxroMex.Graphics
             connecting = false;
             PopupManager.DismissProgressPopup();
             PopupManager.ErrorPoup("Login", error);
+        }
+
+        /// <summary>
+        /// The changes not yet sent: the experience, the unsent statistics, and the amount awarded minus
+        /// consumed of each item the backend keeps, as statistics (hints, shuffles, ten seconds) or as
+        /// currency (coins, diamonds).
+        /// </summary>
+        private static BCApiBase CreateSync(PlayerState playerData)
+        {
+            PlayerStats stats = playerData.UnsynchStats;
+            return new BCScriptRunner("SyncPlayerState")
+                .AddParam("experienceLevel", playerData.ExpLevel)
+                .AddParam("experiencePoints", playerData.ExpPoints)
+                .AddParamGroup("statistics")
+                .AddParam("stars", stats.stars)
+                .AddParam("playedTime", stats.playedTime)
+                .AddParam("completeMissions", stats.completeMissions)
+                .AddParam("oneStarMissions", stats.oneStarMissions)
+                .AddParam("twoStarsMissions", stats.twoStarsMissions)
+                .AddParam("threeStarsMissions", stats.threeStarsMissions)
+                .AddParam("collectedCandy", stats.collectedCandy)
+                .AddParam("collectedBadges", stats.collectedBadges)
+                .AddParam("usedHints", stats.usedHints)
+                .AddParam("usedShuffles", stats.usedShuffles)
+                .AddParam("usedTenSeconds", stats.usedTenSeconds)
+                .AddParam("hints", Change(playerData, ItemType.Hint))
+                .AddParam("shuffles", Change(playerData, ItemType.Shuffle))
+                .AddParam("tenseconds", Change(playerData, ItemType.TenSeconds))
+                .AddParamGroup("currency")
+                .AddParam("BasicCoin", Change(playerData, ItemType.Coin))
+                .AddParam("Diamond", Change(playerData, ItemType.Diamond));
+        }
+
+        private static int Change(PlayerState playerData, ItemType itemType)
+        {
+            PlayerItem item = playerData.GetInventory(itemType);
+            return item.awarded - item.consumed;
         }
 
         /// <summary>

@@ -20,6 +20,8 @@ namespace IxroMex.UI{
 			// Needs an object tagged "BackgroundMusic" with a SoundEqualizer in the scene, or this
 			// throws.
 			soundEqualizer = GameObject.FindGameObjectWithTag ("BackgroundMusic").GetComponent<SoundEqualizer> ();
+			// Start swaps to the current state, which restores currentVolume: it starts as the volume set.
+			currentVolume = soundEqualizer.MusicVolume;
 
 			// GetComponentsInChildren includes this object too, so toggling also swaps this button
 			// and mutes or unmutes via Swap.

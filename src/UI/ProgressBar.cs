@@ -18,6 +18,7 @@ namespace IxroMex.UI
         float currentValue;
         float animatedValue;
         float maxWidth;
+        bool valueSet;
         IEnumerator changeRoutine;
 
         public float Value
@@ -28,6 +29,7 @@ namespace IxroMex.UI
             }
             set
             {
+                valueSet = true;
                 // Compared before clamping, so a repeated raw value is ignored.
                 if (value == currentValue)
                     return;
@@ -64,10 +66,11 @@ namespace IxroMex.UI
             var rect = transform as RectTransform;
             // maxWidth is read once, so later resizes are not picked up.
             maxWidth = rect.rect.width;
-            Value = initValue;
-            // Value ignores an initValue equal to the starting 0, so the bar is drawn directly as
-            // well.
-            ShowValue(initValue);
+            // A value set before Start (by the list row or screen that made the bar) is kept.
+            if (!valueSet)
+                Value = initValue;
+            // Value ignores a value equal to the current one, so the bar is drawn directly as well.
+            ShowValue(currentValue);
         }
 
         void ShowValue(float v)

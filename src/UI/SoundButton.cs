@@ -16,6 +16,8 @@ namespace IxroMex.UI {
 
 		void Awake(){
 			soundEqualizer = GameObject.FindGameObjectWithTag ("BackgroundMusic").GetComponent<SoundEqualizer> ();
+			// Start swaps to the current state, which restores currentVolume: it starts as the volume set.
+			currentVolume = soundEqualizer.SoundVolume;
 
 			stateSwappers = GetComponentsInChildren<StateSwapper> ();
 		}

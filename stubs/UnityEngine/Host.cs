@@ -129,6 +129,7 @@ namespace UnityEngine
             Input.down.Clear();
             Debug.ResetLogger();
             Screen.orientation = ScreenOrientation.Portrait;
+            Input.deviceOrientation = DeviceOrientation.Portrait;
             Exceptions.Clear();
             QuitRequested = false;
             InFrame = false;

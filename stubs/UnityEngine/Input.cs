@@ -37,7 +37,8 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> pending = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 
-        public static DeviceOrientation deviceOrientation { get { return DeviceOrientation.Portrait; } }
+        /// <summary>How the device is held; the host or a test turns it.</summary>
+        public static DeviceOrientation deviceOrientation { get; set; } = DeviceOrientation.Portrait;
 
         /// <summary>True during the one frame after the host pressed the key.</summary>
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }

@@ -187,8 +187,28 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
+        [Serializable]
+        public class OnChangeEvent : UnityEvent<string>
+        {
+        }
+
         [SerializeField] private string m_Text = "";
 
-        public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
+        public OnChangeEvent onValueChanged = new OnChangeEvent();
+
+        /// <summary>Raises onValueChanged when the text changes, as typing does.</summary>
+        public string text
+        {
+            get { return m_Text; }
+            set
+            {
+                value = value ?? "";
+                if (m_Text != value)
+                {
+                    m_Text = value;
+                    onValueChanged.Invoke(value);
+                }
+            }
+        }
     }
 }
