@@ -138,7 +138,7 @@ namespace Example
             items.generatingType = GeneratingType.Fixed;
             items.generatingSequence = new[] { 0, 0, 1, 1, 2, 2, 0, 0, 1, 1, 0, 0 };
             Draw(items.mainCollection, 1, 1, 2, 2, 3, 3);
-            Draw(items.secondaryCollectionSettings[0].collection, 1, 1, 2, 2);
+            Draw(items.secondaryCollectionSettings[0].collection, 1, 1, 2, 2, 3, 3);
             var bonus = Items<BonusMatchingCollection>("Bonus");
             Draw(bonus, 1, 1);
             bonus.bonusSettings = new[]

@@ -14,7 +14,7 @@ namespace Example
     {
         /// <summary>
         /// The match: GamePlayManager with its board view and the popups it opens, the play-time bar, the mission
-        /// counters, the power items with their stock, and the pause button.
+        /// counters, the power items with their stock, help (hidden while paused) and the pause button.
         /// </summary>
         public static void Play()
         {
@@ -60,6 +60,7 @@ namespace Example
             var help = Build.Add<HelpButton>(canvas, "Help");
             help.helpDialog = GameData.Dialog(prefabs, "HelpDialog", "Tap two same items that a line with at most two turns can join.");
             help.gameObject.AddComponent<Button>().onClick.AddListener(help.ShowHelp);
+            root.AddComponent<HideOnGamePause>().applyGameObjects = new[] { help.gameObject };
             var pause = Build.Opener<PopupOpener>(canvas, "Pause", GamePause(prefabs));
             pause.gameObject.AddComponent<Button>().onClick.AddListener(pause.PauseGame);
             pause.GetComponent<Button>().onClick.AddListener(pause.OpenPopup);

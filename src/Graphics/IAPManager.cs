@@ -41,6 +41,10 @@ namespace IxroMex.Graphics
                 {
                     playerPurchase.AddPurchase(comboSetting[productId].Value);
                 }
+                else
+                {
+                    PopupManager.ErrorPoup("Purchase", "The purchase did not go through.");
+                }
                 onPurchaseComplete.Invoke(paid, productId);
             });
         }

@@ -129,6 +129,8 @@ namespace IxroMex.Tests
             Run("click Shop", "click Packs", "click BuyStarter");
             Assert.Equal("combo.starter", AppStore.Purchases[AppStore.Purchases.Count - 1]);
             Assert.Equal(0, purchases.Count);
+            Assert.Contains("popup AlertPopup: Purchase | The purchase did not go through.", Screen());
+            Run("click Neutral");
             Assert.Contains("buttons: Close, BuySmall, BuyStarter, BuyFree", Screen());
 
             AppStore.Approve = true;

@@ -285,9 +285,11 @@ namespace IxroMex.Tests
             float playTime = Clock.playTime;
             Run("wait 5");
             Assert.Contains("popup GamePausePopup: Paused", Screen());
+            Assert.DoesNotContain("Help", Screen());
             Assert.Equal(playTime, Clock.playTime);
             Run("click Resume");
             Assert.False(Clock.IsPause);
+            Assert.Contains("Help", Screen());
             Assert.True(Clock.playTime > playTime);
 
             Run("click Help", "wait 5");
