@@ -17,25 +17,19 @@ namespace IxroMex.Tests
             completion.Reset(level);
             Assert.Equal(20f, completion.estimatedPlayTime);
 
-            Host.TimeStep = 10f;
-            Host.Frame();
-            completion.UpdateTime(false);
-            Assert.Equal(3, completion.collectedStars);
-            completion.UpdateTime(true);
-            Assert.Equal(11f, completion.playTime);
-            Assert.Equal(2, completion.collectedStars);
-            Host.TimeStep = 5f;
-            Host.Frame();
-            completion.UpdateTime(false);
-            Assert.Equal(2, completion.collectedStars);
-            completion.UpdateTime(true);
-            Assert.Equal(1, completion.collectedStars);
-            Host.TimeStep = 3f;
-            Host.Frame();
-            completion.UpdateTime(false);
-            Assert.Equal(1, completion.collectedStars);
-            completion.UpdateTime(true);
-            Assert.Equal(0, completion.collectedStars);
+            // Each step: seconds that pass, a move (1 s penalty) or not, the stars after it.
+            float[][] steps = { new[] { 10f, 0, 3 }, new[] { 0f, 1, 2 }, new[] { 5f, 0, 2 }, new[] { 0f, 1, 1 }, new[] { 3f, 0, 1 }, new[] { 0f, 1, 0 } };
+            foreach (float[] step in steps)
+            {
+                if (step[0] > 0f)
+                {
+                    Host.TimeStep = step[0];
+                    Host.Frame();
+                }
+                completion.UpdateTime(step[1] > 0f);
+                Assert.Equal((int)step[2], completion.collectedStars);
+            }
+            Assert.Equal(21f, completion.playTime);
 
             // A clearance stock adds quantity x cells x its average clearance to the items.
             ClearancePowerCollection clearance = ScriptableObject.CreateInstance<ClearancePowerCollection>();
