@@ -18,9 +18,7 @@ namespace Example
             GameObject canvas = Build.Canvas();
             GameObject prefabs = Build.Holder(null);
             Common();
-            var home = Build.Add<SceneTransition>(canvas, "Home");
-            home.scene = "HomeScene";
-            home.gameObject.AddComponent<Button>().onClick.AddListener(home.PerformTransition);
+            SceneButton(canvas, "Home", "HomeScene");
             Build.Root("ScreenCanvas").tag = "ScreenCanvas";
             DogBreedSetting breeds = GameData.DogBreeds(prefabs);
             DogShoppingConfig dogs = GameData.DogShop();

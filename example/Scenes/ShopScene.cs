@@ -1,6 +1,4 @@
-using Ricimi;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Example
 {
@@ -12,9 +10,7 @@ namespace Example
             GameObject canvas = Build.Canvas();
             GameObject prefabs = Build.Holder(null);
             Common();
-            var home = Build.Add<SceneTransition>(canvas, "Home");
-            home.scene = "HomeScene";
-            home.gameObject.AddComponent<Button>().onClick.AddListener(home.PerformTransition);
+            SceneButton(canvas, "Home", "HomeScene");
             Shops(canvas, prefabs);
             DogShop(canvas, prefabs);
             Friends(canvas, prefabs);

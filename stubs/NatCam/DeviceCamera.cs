@@ -18,10 +18,7 @@ namespace NatCamU.Core
 
     public enum Orientation
     {
-        Rotation_0,
-        Rotation_90,
-        Rotation_180,
-        Rotation_270
+        Rotation_0
     }
 
     public class DeviceCamera

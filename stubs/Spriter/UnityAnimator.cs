@@ -60,12 +60,5 @@ namespace SpriterDotNetUnity
             CurrentAnimation = animation;
             Time = 0;
         }
-
-        /// <summary>Stand-in hook: the current animation reaches its end.</summary>
-        public void Finish()
-        {
-            Time = Speed < 0 ? 0 : Length;
-            AnimationFinished(CurrentAnimation != null ? CurrentAnimation.Name : null);
-        }
     }
 }

@@ -41,15 +41,6 @@ namespace TouchScript.Gestures
     public class LongPressGesture : Gesture
     {
         public event EventHandler<EventArgs> LongPressed;
-
-        /// <summary>Stand-in hook: a long press on this object.</summary>
-        public void LongPress()
-        {
-            if (LongPressed != null)
-            {
-                LongPressed(this, EventArgs.Empty);
-            }
-        }
     }
 
     public abstract class TransformGestureBase : Gesture

@@ -5,11 +5,6 @@ namespace TouchScript.Hit
 {
     public struct TouchHit
     {
-        public TouchHit(Transform transform)
-        {
-            Transform = transform;
-        }
-
         public Transform Transform { get; private set; }
     }
 }

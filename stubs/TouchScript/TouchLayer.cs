@@ -9,7 +9,6 @@ namespace TouchScript.Layers
         public enum LayerHitResult
         {
             Hit,
-            Miss
         }
 
         public abstract LayerHitResult Hit(Vector2 position, out TouchHit hit);

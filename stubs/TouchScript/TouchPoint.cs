@@ -6,13 +6,6 @@ namespace TouchScript
 {
     public class TouchPoint
     {
-        public TouchPoint(Vector2 position, Transform target, TouchLayer layer)
-        {
-            Position = position;
-            Target = target;
-            Layer = layer;
-        }
-
         public Vector2 Position { get; private set; }
 
         public Transform Target { get; private set; }

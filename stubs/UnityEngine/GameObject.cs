@@ -12,7 +12,6 @@ namespace UnityEngine
         /// <summary>Handle of the scene this object belongs to, when it is a root.</summary>
         [NonSerialized] internal int m_Scene;
 
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
@@ -20,12 +19,6 @@ namespace UnityEngine
             m_Scene = SceneManagement.SceneManager.CurrentHandle;
             Add(new Transform());
             Host.Register(this);
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components)
-                AddComponent(t);
         }
 
         /// <summary>A bare object for Object.Instantiate: no transform yet, not registered.</summary>

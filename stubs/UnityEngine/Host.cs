@@ -66,7 +66,6 @@ namespace UnityEngine
             InFrame = true;
             try
             {
-                Time.unscaledDeltaTime = TimeStep;
                 Time.unscaledTime += TimeStep;
                 Time.deltaTime = TimeStep * Time.timeScale;
                 Time.time += Time.deltaTime;

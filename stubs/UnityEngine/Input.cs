@@ -5,10 +5,7 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
         Escape = 27,
-        Return = 13,
-        Space = 32,
     }
 
     public enum DeviceOrientation
@@ -18,18 +15,12 @@ namespace UnityEngine
         PortraitUpsideDown,
         LandscapeLeft,
         LandscapeRight,
-        FaceUp,
-        FaceDown,
     }
 
     public enum ScreenOrientation
     {
-        Unknown,
         Portrait,
-        PortraitUpsideDown,
-        LandscapeLeft,
         LandscapeRight,
-        AutoRotation,
     }
 
     public static class Input

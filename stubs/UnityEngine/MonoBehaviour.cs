@@ -54,11 +54,6 @@ namespace UnityEngine
             Host.s_Invokes.Add(new Host.Invocation { owner = this, method = methodName, time = Time.time + time, repeat = repeatRate });
         }
 
-        public void CancelInvoke()
-        {
-            Host.s_Invokes.RemoveAll(i => i.owner == this);
-        }
-
         public void CancelInvoke(string methodName)
         {
             Host.s_Invokes.RemoveAll(i => i.owner == this && i.method == methodName);

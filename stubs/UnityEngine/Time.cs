@@ -9,8 +9,6 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static int frameCount { get; internal set; }
 
         public static float timeScale
@@ -24,7 +22,6 @@ namespace UnityEngine
             time = 0f;
             deltaTime = 0f;
             unscaledTime = 0f;
-            unscaledDeltaTime = 0f;
             frameCount = 0;
             s_TimeScale = 1f;
         }

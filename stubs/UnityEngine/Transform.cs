@@ -18,7 +18,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return m_Parent; }
-            set { SetParent(value, true); }
         }
 
         public Transform root
@@ -38,7 +37,6 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 
-        public void SetParent(Transform parent) { SetParent(parent, true); }
 
         /// <summary>Moves this object under parent (null: to the root of its scene); activity changes call OnEnable/OnDisable.</summary>
         public void SetParent(Transform parent, bool worldPositionStays)
@@ -103,23 +101,11 @@ namespace UnityEngine
             return false;
         }
 
-        public int GetSiblingIndex() { return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this); }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (m_Parent == null)
-                return;
-            m_Parent.m_Children.Remove(this);
-            m_Parent.m_Children.Insert(Math.Max(0, Math.Min(index, m_Parent.m_Children.Count)), this);
-        }
-
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
         // ---- Local values ----
 
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
-        public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
+        public Quaternion localRotation { get { return m_LocalRotation; } }
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
 
         public Vector3 localEulerAngles
@@ -153,9 +139,6 @@ namespace UnityEngine
             get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); }
         }
 
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 position)
         {
@@ -170,12 +153,9 @@ namespace UnityEngine
             return new Vector3(Div(p.x, m_LocalScale.x), Div(p.y, m_LocalScale.y), Div(p.z, m_LocalScale.z));
         }
 
-        public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
         public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 
-        public void Translate(Vector3 translation) { m_LocalPosition += m_Parent == null ? rotation * translation : m_Parent.InverseTransformDirection(rotation * translation); }
 
-        public void Rotate(Vector3 eulers) { m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers); }
 
         private static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
     }

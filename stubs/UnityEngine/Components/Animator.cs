@@ -8,8 +8,6 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         [NonSerialized] private readonly Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
-        [NonSerialized] private readonly Dictionary<int, float> m_Floats = new Dictionary<int, float>();
-        [NonSerialized] private readonly Dictionary<int, int> m_Ints = new Dictionary<int, int>();
 
         /// <summary>A stable 32-bit FNV-1a hash of the name's UTF-8 bytes.</summary>
         public static int StringToHash(string name)
@@ -26,11 +24,9 @@ namespace UnityEngine
         public bool GetBool(int id) { bool v; return m_Bools.TryGetValue(id, out v) && v; }
         public void SetBool(string name, bool value) { m_Bools[StringToHash(name)] = value; }
 
-        public float GetFloat(string name) { float v; return m_Floats.TryGetValue(StringToHash(name), out v) ? v : 0f; }
-        public void SetFloat(string name, float value) { m_Floats[StringToHash(name)] = value; }
+        public void SetFloat(string name, float value) { }
 
-        public int GetInteger(string name) { int v; return m_Ints.TryGetValue(StringToHash(name), out v) ? v : 0; }
-        public void SetInteger(string name, int value) { m_Ints[StringToHash(name)] = value; }
+        public void SetInteger(string name, int value) { }
 
         /// <summary>A trigger stays set (GetBool reads it) since no transition consumes it.</summary>
         public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }

@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         Dynamic = 0,
         Kinematic = 1,
-        Static = 2,
     }
 
     public class Rigidbody2D : Component

@@ -1,6 +1,4 @@
 // Stand-in for Unity's rendering components: Renderer, SpriteRenderer, ParticleSystem (nothing is drawn).
-using System;
-
 namespace UnityEngine
 {
     public class Renderer : Component
@@ -16,14 +14,8 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        [NonSerialized] private bool m_Playing;
-
-        /// <summary>True once Play was called: nothing is emitted, so it never ends.</summary>
-        public bool isPlaying { get { return m_Playing; } }
-
         public void Play()
         {
-            m_Playing = true;
         }
     }
 }

@@ -1,7 +1,6 @@
 // Stand-in for Unity's WWW: a file path or file:// url reads the file; any other address fails, as offline.
 using System;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -12,8 +11,6 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
-            isDone = true;
             string path = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? url.Substring(7) : url;
             if (path.Contains("://"))
             {
@@ -29,11 +26,8 @@ namespace UnityEngine
             }
         }
 
-        public string url { get; private set; }
-        public bool isDone { get; private set; }
         public string error { get; private set; }
         public byte[] bytes { get; private set; }
-        public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }
 
         /// <summary>
         /// A texture of the PNG's size (its pixels are not decoded); null when there is no PNG.

@@ -12,28 +12,24 @@ namespace UnityEngine
 
         public WebCamTexture(string deviceName)
         {
-            this.deviceName = deviceName;
             width = 16;
             height = 16;
         }
 
         public static WebCamDevice[] devices { get { return (WebCamDevice[])s_Devices.Clone(); } }
 
-        public string deviceName { get; private set; }
-        public bool isPlaying { get; private set; }
         public int videoRotationAngle { get { return 0; } }
         public bool videoVerticallyMirrored { get { return false; } }
 
         /// <summary>Frames start: the size turns from the 16x16 placeholder to 640x480.</summary>
         public void Play()
         {
-            isPlaying = true;
             width = 640;
             height = 480;
         }
 
-        public void Pause() { isPlaying = false; }
+        public void Pause() { }
 
-        public void Stop() { isPlaying = false; }
+        public void Stop() { }
     }
 }

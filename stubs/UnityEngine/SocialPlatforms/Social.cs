@@ -7,27 +7,21 @@ namespace UnityEngine.SocialPlatforms
     public interface IUserProfile
     {
         string id { get; }
-        string userName { get; }
     }
 
     public interface ILocalUser : IUserProfile
     {
         void Authenticate(Action<bool, string> callback);
-        bool authenticated { get; }
     }
 
     /// <summary>The platform's player: Authenticate succeeds at once with an id made here.</summary>
     internal class LocalUser : ILocalUser
     {
         public string id { get; private set; } = "0";
-        public string userName { get; private set; } = "";
-        public bool authenticated { get; private set; }
 
         public void Authenticate(Action<bool, string> callback)
         {
             id = "G:1000000001";
-            userName = "Local Player";
-            authenticated = true;
             callback(true, null);
         }
     }

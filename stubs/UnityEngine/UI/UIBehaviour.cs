@@ -12,26 +12,20 @@ namespace UnityEngine.UI
         private static Material defaultMaterial;
 
         [SerializeField] private Color m_Color = Color.white;
-        [SerializeField] private Material m_Material;
 
         public Color color { get { return m_Color; } set { m_Color = value; } }
 
-        /// <summary>The material set on this graphic, else the one shared default material.</summary>
+        /// <summary>The one shared default material.</summary>
         public Material material
         {
             get
             {
-                if (m_Material != null)
-                {
-                    return m_Material;
-                }
                 if (defaultMaterial == null)
                 {
                     defaultMaterial = new Material();
                 }
                 return defaultMaterial;
             }
-            set { m_Material = value; }
         }
 
         public RectTransform rectTransform { get { return transform as RectTransform; } }
