@@ -15,10 +15,6 @@ namespace IxroMex
         private bool started;
         private float triggerTime;
 
-        public RandomTrigger()
-        {
-        }
-
         public RandomTrigger(float minDelay, float maxDelay)
         {
             this.minDelay = minDelay;

@@ -1,6 +1,4 @@
-using IxroMex.BackEnd;
 using IxroMex.Config;
-using IxroMex.Graphics;
 using IxroMex.UI;
 using UnityEngine;
 using UnityEngine.UI;

@@ -21,10 +21,6 @@ namespace IxroMex.Core
         public Type type;
         public string searchText;
 
-        public MatchingSetting()
-        {
-        }
-
         public MatchingSetting(Type type, string searchText)
         {
             this.type = type;
