@@ -495,5 +495,33 @@ namespace Example
         {
             return new AudioClip { length = 1f };
         }
+
+        /// <summary>
+        /// What the game's server holds for the player: friends and messages (sent once an account is connected),
+        /// a player to find, the leaderboards and the achievements. The server stand-in answers each once.
+        /// </summary>
+        public static void Server()
+        {
+            BrainCloud.BrainCloudServer.Queue("LoadSocialData", Script("{'friends':[{'playerId':'f1','name':'Ann','pictureUrl':''}],"
+                + "'yourMessages':[{'entityId':'g1','updatedAt':2,'data':{'item':'Shuffle','quantity':2,'sender':{'playerId':'f1','playerName':'Ann','pictureUrl':''}}}],"
+                + "'friendMessages':[{'userId':'f1','entities':[{'entityId':'r9','updatedAt':3,'data':{'item':'Hint','quantity':1}}]}]}"));
+            BrainCloud.BrainCloudServer.Queue("FindUsersBySubstrName", Data("{'matches':[{'profileId':'p7','profileName':'Bobby','pictureUrl':''}]}"));
+            BrainCloud.BrainCloudServer.Queue("LoadAllLeaderboards", Script("{'global':[{'leaderboardId':'stars','leaderboard':["
+                + "{'playerId':'z','playerName':'Zed','pictureUrl':'','score':900,'rank':1}]}],"
+                + "'social':[{'leaderboardId':'stars','leaderboard':[{'playerId':'f1','name':'Ann','pictureUrl':'','score':40}]}]}"));
+            BrainCloud.BrainCloudServer.Queue("ReadAllGamification", Data("{'achievements':[{'achievementId':'first','title':'First steps','description':'Win stars','imageUrl':''}],"
+                + "'milestones':[{'id':'m1','title':'Stars','description':'Win 6 stars','category':'play','status':'UNLOCKED',"
+                + "'thresholds':{'playerStatistics':{'statistics':{'stars':6}}},'rewards':{'achievement':'first','currency':{'BasicCoin':50}}}]}"));
+        }
+
+        static string Data(string json)
+        {
+            return "{\"status\":200,\"data\":" + json.Replace('\'', '"') + "}";
+        }
+
+        static string Script(string json)
+        {
+            return Data("{'response':{'scriptSuccess':true,'scriptReturn':" + json + "}}");
+        }
     }
 }

@@ -32,6 +32,7 @@ namespace Example
             }
             Directory.CreateDirectory(dataPath);
             Boot(dataPath);
+            GameData.Server();
 
             string line;
             bool running = true;
