@@ -498,7 +498,8 @@ namespace Example
 
         /// <summary>
         /// What the game's server holds for the player: friends and messages (sent once an account is connected),
-        /// a player to find, the leaderboards and the achievements. The server stand-in answers each once.
+        /// a player to find, the leaderboards, the answer to an item request, the global config (the values the
+        /// scripts otherwise default to) and the achievements with their milestones.
         /// </summary>
         public static void Server()
         {
@@ -509,9 +510,13 @@ namespace Example
             BrainCloud.BrainCloudServer.Queue("LoadAllLeaderboards", Script("{'global':[{'leaderboardId':'stars','leaderboard':["
                 + "{'playerId':'z','playerName':'Zed','pictureUrl':'','score':900,'rank':1}]}],"
                 + "'social':[{'leaderboardId':'stars','leaderboard':[{'playerId':'f1','name':'Ann','pictureUrl':'','score':40}]}]}"));
-            BrainCloud.BrainCloudServer.Queue("ReadAllGamification", Data("{'achievements':[{'achievementId':'first','title':'First steps','description':'Win stars','imageUrl':''}],"
+            BrainCloud.BrainCloudServer.Queue("RequestItem", Script("{'entityId':'r1','updatedAt':1,'data':{'item':'Hint','quantity':1}}"));
+            BrainCloud.BrainCloudServer.Queue("LoadGlobalConfig", Script("{'a':{'name':'overheat_time','value':'1800'},'b':{'name':'cooling_time','value':'600'},"
+                + "'c':{'name':'resting_scale','value':'0.5'},'d':{'name':'overheat_recycle_time','value':'60'},'e':{'name':'login_reminder','value':'1'},"
+                + "'f':{'name':'login_reward_coins','value':'100'},'g':{'name':'rating_reminder','value':'0.1'}}"));
+            BrainCloud.BrainCloudServer.Gamification = ("{'achievements':[{'achievementId':'first','title':'First steps','description':'Win stars','imageUrl':''}],"
                 + "'milestones':[{'id':'m1','title':'Stars','description':'Win 6 stars','category':'play','status':'UNLOCKED',"
-                + "'thresholds':{'playerStatistics':{'statistics':{'stars':6}}},'rewards':{'achievement':'first','currency':{'BasicCoin':50}}}]}"));
+                + "'thresholds':{'playerStatistics':{'statistics':{'stars':6}}},'rewards':{'achievement':'first','currency':{'BasicCoin':50}}}]}").Replace('\'', '"');
         }
 
         static string Data(string json)

@@ -90,7 +90,7 @@ namespace IxroMex.Graphics
             PopupManager.ProgressPopup("Connecting");
 
             BCApiBase connector = network == PlayerProfile.SocialNetwork.Twitter ? (BCApiBase)new BCTwitterConnect() : new BCFacebookConnect();
-            connector.SetSuccessCallback(data => OnSocialConnected(connector))
+            connector.SetSuccessCallback(data => OnSocialConnected(connector, data))
                 .SetFailureCallback(OnSocialConnectFailed);
             RunAuthenticatedAction(connector);
         }
@@ -198,18 +198,17 @@ namespace IxroMex.Graphics
         }
 
         /// <summary>
-        /// The profile is saved with the network, since SetNetwork alone does not mark it changed.
+        /// The profile the backend answers with is saved with the network, since SetNetwork alone
+        /// does not mark it changed.
         /// </summary>
-        private void OnSocialConnected(BCApiBase connector)
+        private void OnSocialConnected(BCApiBase connector, JsonData data)
         {
             connecting = false;
             PopupManager.DismissProgressPopup();
 
             PlayerManager playerManager = GameManager.instance.playerManager;
             playerManager.SetNetwork(connector.network, connector.externalId);
-            playerManager.playerProfile.SetDirty();
-            playerManager.playerProfile.Save();
-            playerManager.onProfileUpdate.Invoke();
+            playerManager.UpdatePlayerProfile(data);
             RewardManager.AddReward(ItemType.Coin, SocialConnectRewardCoins, true, 0);
 
             GameManager.instance.socialManager.LoadData(true);
@@ -261,15 +260,16 @@ namespace IxroMex.Graphics
         }
 
         /// <summary>
-        /// The definitions come first, then the milestones the player completed. An answer without
-        /// achievements keeps the stored definitions.
+        /// The definitions come first, then the milestones the player completed. Definitions are
+        /// taken only while none are stored, since taking them again clears the milestones' achieved
+        /// flags and their rewards would be given again.
         /// </summary>
         private void LoadGamification()
         {
             new BCGamificationLoader(false)
                 .SetSuccessCallback(data =>
                 {
-                    if (data.ValueAsList("achievements") != null)
+                    if (gamification.Milestones.Count == 0 && data.ValueAsList("achievements") != null)
                     {
                         gamification.LoadFromJson(data);
                         gamification.Save();

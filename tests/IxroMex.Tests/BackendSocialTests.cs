@@ -155,19 +155,30 @@ namespace IxroMex.Tests
         [Fact]
         public void ConnectingFacebookFromTheLoginPopupRecordsTheNetworkAndGivesTheReward()
         {
-            Run("wait 1", "click Login", "click Facebook", "wait 1");
+            Run("wait 1");
+            BrainCloudServer.Players.Values.Single().playerName = "Bo";
+            Run("click Login", "click Facebook", "wait 1");
             JsonData sent = Sent("SocialConnect");
             Assert.Equal("Facebook", (string)sent["authenticationType"]);
             Assert.True((bool)sent["autoMerge"]);
             Assert.Equal(SPFacebook.Instance.UserId, (string)sent["externalId"]);
             Assert.Equal(SPFacebook.Instance.AccessToken, (string)sent["authenticationToken"]);
             Assert.Equal(Network.Facebook, Saved<PlayerProfile>().ConnectedNetwork);
+            Assert.Equal("Bo", Saved<PlayerProfile>().DisplayName);
             Assert.True(Player.playerProfile.IsSocialConnected);
             Assert.Contains("popup RewardPopup: <Coin> | x100", Screen());
 
             Run("click Close");
             Assert.Equal(100, Player.playerData.GetInventory(ItemType.Coin).balance);
             Assert.Contains("Login (disabled)", Screen());
+
+            // The next start signs in with Facebook to the record the account was linked to.
+            string profileId = Player.playerProfile.ProfileId;
+            Restart();
+            Run("wait 1");
+            Assert.Equal("AuthenticateFacebook", BrainCloudServer.Calls.Last(c => c.operation.StartsWith("Authenticate")).operation);
+            Assert.Equal(profileId, Player.playerProfile.ProfileId);
+            Assert.Equal(100, Player.playerData.GetInventory(ItemType.Coin).balance);
         }
 
         [Fact]
@@ -298,24 +309,32 @@ namespace IxroMex.Tests
         }
 
         [Fact]
-        public void AnAchievedMilestoneIsRewardedOnceOnALaterSceneLoadAndShared()
+        public void AMilestoneReachedBySyncedStatisticsIsRewardedOnceOnALaterSceneLoadAndShared()
         {
-            Run("wait 1");
-            BrainCloudServer.Players.Values.Single().statistics["stars"] = 3;
-            BrainCloudServer.Queue("ReadAllGamification", Data("{'achievements':[{'achievementId':'first','title':'First steps','description':'Win stars','imageUrl':''}],"
+            BrainCloudServer.Gamification = ("{'achievements':[{'achievementId':'first','title':'First steps','description':'Win stars','imageUrl':''}],"
                 + "'milestones':[{'id':'m1','title':'Stars','description':'Win 6 stars','category':'play','status':'UNLOCKED',"
-                + "'thresholds':{'playerStatistics':{'statistics':{'stars':6}}},'rewards':{'achievement':'first','currency':{'BasicCoin':50}}}]}"));
-            BrainCloudServer.Queue("ReadCompletedMilestones", Data("{'milestones':[{'id':'m1','status':'SATISFIED'}]}"));
+                + "'thresholds':{'playerStatistics':{'statistics':{'stars':6}}},'rewards':{'achievement':'first','currency':{'BasicCoin':50}}}]}").Replace('\'', '"');
+            Run("wait 1");
+            Player.playerData.UpdateStats(new PlayerStats { stars = 3 });
+            Player.playerData.Save();
             Restart();
             Run("wait 1", "click Achievements", "click Later");
             Assert.Contains("popup AchievementsPopup: Stars | Win 6 stars", Screen());
             Assert.Equal(0.5f, Object.FindObjectOfType<AchievementItem>().progressBar.Value);
-
             Run("click Close", "click Shop");
+            Assert.DoesNotContain("AchievementRewardPopup", Screen());
+
+            Player.playerData.UpdateStats(new PlayerStats { stars = 3 });
+            Player.playerData.Save();
+            Restart();
+            Run("wait 1", "click Shop");
             Assert.Contains("popup AchievementRewardPopup: First steps | Win stars", Screen());
             Run("click Twitter");
             Assert.StartsWith("I got this achievement: First steps", SPShareUtility.Shares.Last().Texts[0]);
             Run("click Close", "click Close", "click Home", "click Shop");
+            Assert.DoesNotContain("AchievementRewardPopup", Screen());
+            Restart();
+            Run("wait 1", "click Shop");
             Assert.DoesNotContain("AchievementRewardPopup", Screen());
             Assert.Single(Saved<PlayerGamification>().Milestones);
         }

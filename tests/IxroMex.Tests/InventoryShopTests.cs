@@ -220,10 +220,10 @@ namespace IxroMex.Tests
         [Fact]
         public void J26_RewardsShowOneAtATimeOnlyPendingOnesAreAddedThenTheQueueSaysItIsEmpty()
         {
-            BrainCloudServer.Queue("ReadAllGamification", "{\"status\":200,\"data\":{\"achievements\":[{\"achievementId\":\"first_win\","
+            // A milestone without thresholds is completed at once.
+            BrainCloudServer.Gamification = "{\"achievements\":[{\"achievementId\":\"first_win\","
                 + "\"title\":\"First win\",\"description\":\"Win a level\",\"imageUrl\":\"\"}],\"milestones\":[{\"id\":\"m1\",\"title\":\"First\","
-                + "\"description\":\"\",\"category\":\"play\",\"status\":\"UNSATISFIED\",\"rewards\":{\"achievement\":\"first_win\",\"currency\":{\"BasicCoin\":30}}}]}}");
-            BrainCloudServer.Queue("ReadCompletedMilestones", "{\"status\":200,\"data\":{\"milestones\":[{\"id\":\"m1\",\"status\":\"SATISFIED\"}]}}");
+                + "\"description\":\"\",\"category\":\"play\",\"status\":\"UNSATISFIED\",\"rewards\":{\"achievement\":\"first_win\",\"currency\":{\"BasicCoin\":30}}}]}";
             RewardManager rewards = GameManager.instance.rewardManager;
             int shown = 0, closed = 0;
             rewards.onPendingRewardsShown.AddListener(() => shown++);

@@ -147,6 +147,23 @@ namespace IxroMex.Tests
             Assert.Equal(new[] { 1, 2 }, Ids(Progress.MissionHistory));
             Assert.Equal(3, Progress.MissionHistory[0].AchievedStars);
             Assert.Equal(20, Coins);
+
+            // The second tutorial and both missions, then a new process: the server reads its players back from its
+            // file, and the sign-in takes the record that the first start's changes went into.
+            Run("click Play");
+            Win();
+            Run("click Next", "click Close", "click Submit mission 2", "click Submit mission 1");
+            PlayerState player = Game.playerManager.playerData;
+            int[] kept = { Coins, player.GetInventory(ItemType.Hint).balance, player.ExpLevel, player.ExpPoints };
+            Application.Quit();
+            PlayerPrefs.Save();
+            BrainCloudServer.Reset();
+            Example.Program.Boot(dataPath);
+            Run("wait 1");
+            player = Game.playerManager.playerData;
+            Assert.True(Game.baasManager.IsOnline);
+            Assert.Equal(new[] { 60, 2, 2, 60 }, kept);
+            Assert.Equal(kept, new[] { Coins, player.GetInventory(ItemType.Hint).balance, player.ExpLevel, player.ExpPoints });
         }
 
         [Fact]
