@@ -127,6 +127,7 @@ namespace Example
             send.playerItemCounter = Build.Counter(send.gameObject, "Owned", "you have {0}");
             send.itemIconHolders = new[] { Build.Icon(send.gameObject, "Item", icons) };
             send.infoText = Build.Label(send.gameObject, "Info");
+            send.dismissDelay = 2f;
             send.buttonGroup = Build.Child(send.gameObject, "Buttons");
             Build.Button(send.buttonGroup, "Give", send.SendItems);
             var request = MessageRow<ItemRequestMessage>(prefabs, "RequestRow", names, "{0} asks for {1}");

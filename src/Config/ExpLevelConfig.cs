@@ -24,7 +24,7 @@ namespace IxroMex.Config
 		/// </summary>
 		public MinMaxInt GetLevelExpRange(int levelNumber) {
 			MinMaxInt range = new MinMaxInt ();
-			range.min = levels [levelNumber - 1].minExpPoints;
+			range.min = levels [Mathf.Min (levelNumber, levels.Length) - 1].minExpPoints + Mathf.Max (0, levelNumber - levels.Length) * capLevelExpPoints;
 			range.max = levelNumber < levels.Length ? levels [levelNumber].minExpPoints - 1 : range.min + capLevelExpPoints - 1;
 			return range;
 		}

@@ -249,7 +249,8 @@ namespace IxroMex.Core
                     }
                 }
 
-            itemRequests.Add(request);
+            // Served before the other requests, so none of them takes a tile it gives back.
+            itemRequests.Insert(0, request);
         }
 
         /// <summary>

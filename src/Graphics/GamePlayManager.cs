@@ -99,6 +99,7 @@ namespace IxroMex.Graphics {
 
    // switch main inventory to player's
    GameManager.instance.playerManager.playerData.SwitchMainInventory();
+   GameManager.instance.playerManager.playerData.Save();
   }
 
   private void GameReady()

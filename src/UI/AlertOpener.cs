@@ -6,7 +6,7 @@ namespace IxroMex.UI
 
     /// <summary>
     /// Shows PaperPlaneTools alerts in the game's AlertPopup. popupScript refers to the last opened
-    /// popup, and Dismiss closes that one.
+    /// popup; Dismiss closes the popup whose button or panel was used.
     /// </summary>
     public class AlertOpener : PopupOpener, PaperPlaneTools.IAlertPlatformAdapter
     {
@@ -30,6 +30,7 @@ namespace IxroMex.UI
         public void Show(PaperPlaneTools.Alert alert)
         {
             this.popupScript = OpenPopup<AlertPopup>();
+            AlertPopup popup = this.popupScript;
 
             // An empty icon name or image URL hides that part instead of showing it blank.
             if (this.popupScript.iconHolder)
@@ -94,7 +95,7 @@ namespace IxroMex.UI
 
                     UnityEngine.EventSystems.EventTrigger.Entry entry = new UnityEngine.EventSystems.EventTrigger.Entry();
                     entry.eventID = UnityEngine.EventSystems.EventTriggerType.PointerClick;
-                    entry.callback.AddListener((eventData) => { this.Dismiss(); });
+                    entry.callback.AddListener((eventData) => { this.Dismiss(popup); });
                     triggers.Add(entry);
                 }
             }
@@ -103,9 +104,9 @@ namespace IxroMex.UI
         /// <summary>
         /// Closes the popup before onDismiss runs.
         /// </summary>
-        public void Dismiss()
+        public void Dismiss(AlertPopup popup)
         {
-            this.popupScript.Close();
+            popup.Close();
 
             if (this.onDismiss != null)
             {
@@ -138,7 +139,8 @@ namespace IxroMex.UI
                 }
 
                 uiButton.onClick.RemoveAllListeners();
-                uiButton.onClick.AddListener(() => this.Dismiss());
+                AlertPopup popup = this.popupScript;
+                uiButton.onClick.AddListener(() => this.Dismiss(popup));
 
                 if (alertButton != null && alertButton.Handler != null)
                 {

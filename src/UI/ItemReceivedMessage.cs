@@ -42,6 +42,7 @@ namespace IxroMex.UI
                     Core.ItemType itemType = (Core.ItemType)System.Enum.Parse(typeof(Core.ItemType), item.itemType);
                     Debug.Log("ItemReceived: " + itemType + " x" + item.itemQuantity);
                     GameManager.instance.playerManager.UpdateInventory(itemType, item.itemQuantity);
+                    GameManager.instance.playerManager.playerData.Save();
 
                     // show receive item popup
                     ReceiveItemPopup popup = receiveItemPopupOpener.OpenPopup<ReceiveItemPopup>();

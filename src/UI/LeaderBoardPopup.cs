@@ -29,6 +29,11 @@ namespace IxroMex.UI
         {
             ShowGlobalRanking();
         }
+
+        void OnDisable()
+        {
+            GameManager.instance.leaderboardManager.onLeaderboardsReady.RemoveListener(ShowLeaderboards);
+        }
             
         /// <summary>
         /// leaderboardId is stored first because ShowLeaderboards may run later as a ready callback

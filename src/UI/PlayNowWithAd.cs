@@ -100,6 +100,7 @@ namespace IxroMex.UI
         {
             missionScore.SetReadyDelay(TimeSpan.Zero);
             Graphics.GameManager.instance.progressManager.playerProgress.ResetMissionReadyDelay(missionScore.mission.id);
+            Graphics.GameManager.instance.progressManager.playerProgress.Save();
             readyTimer.SetValue(0);
         }
     }

@@ -55,11 +55,11 @@ namespace IxroMex.UI
                 if (error != null)
                 {
                     PopupManager.ErrorPoup("Oops!", error, "Dismiss", null);
-                    infoText.text = (error == null) ? "Item Sent. Thank you!" : error;
+                    infoText.text = error;
                 }
                 else
                 {
-                    Destroy(gameObject);
+                    infoText.text = "Item Sent. Thank you!";
                 }
                 Invoke("Close", dismissDelay);
             });

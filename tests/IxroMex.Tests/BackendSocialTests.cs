@@ -269,11 +269,13 @@ namespace IxroMex.Tests
             Run("click Accept");
             Assert.Equal("g1", (string)BrainCloudServer.Calls.Last().parameters["entityId"]);
             Assert.Equal(2, Player.playerData.GetInventory(ItemType.Shuffle).balance);
+            Assert.Equal(2, Saved<PlayerState>().GetInventory(ItemType.Shuffle).balance);
             Assert.Contains("popup ReceiveItemPopup: Ann sent you | <Shuffle> | x2", Screen());
 
             Run("click Close", "click Send");
             Assert.Contains("Ann asks for | x1 | you have 2", Screen());
             Run("click Give");
+            Assert.Contains("Item Sent. Thank you!", Screen());
             JsonData sent = Sent("SendItem");
             Assert.Equal("r9", (string)sent["requestId"]);
             Assert.Equal("f1", (string)sent["friendId"]);

@@ -215,6 +215,9 @@ namespace IxroMex.Tests
             Assert.Equal(0, rows[0].missionScore.SecondsToReady);
             Assert.True(rows[0].playButton.interactable);
             Assert.DoesNotContain("WatchAd", Screen());
+            var saved = new PlayerProgress();
+            saved.Load();
+            Assert.All(saved.GetReadyMissions(2), mission => Assert.Equal(0, mission.SecondsToReady));
         }
 
         [Fact]

@@ -171,15 +171,16 @@ namespace IxroMex.Tests
             Assert.Contains("Candies | 1/2", Screen());
             Assert.Equal(2, Board.CountItems<ClearanceMatchingItem>());
 
+            // The snack's spawn and the ghosts' change fall in one renewal: the ghosts' tiles get new treats.
             IList<Tile> ghosts = Board.GetTiles(tile => tile.ContainItem<NoFaceAccessoryItem>());
             List<PairMatchingItem> faces = ghosts.Select(tile => tile.FindItem<PairMatchingItem>()).ToList();
-            Match(tile => tile.ContainItem<PairMatchingItem>() && !ghosts.Contains(tile) && !tile.ContainItem<CollectibleAccessoryItem>());
+            int toys = Board.CountItems(new MatchingSetting(MatchingSetting.Type.StartsWith, "Toy"));
+            int treats = Board.CountItems(new MatchingSetting(MatchingSetting.Type.StartsWith, "Treat"));
+            Match(tile => tile.ContainItem<SpawningAccessoryItem>());
             Assert.All(ghosts, tile => Assert.DoesNotContain(tile.FindItem<PairMatchingItem>(), faces));
             Assert.Equal(2, Board.CountItems<NoFaceAccessoryItem>());
-
-            int toys = Board.CountItems(new MatchingSetting(MatchingSetting.Type.StartsWith, "Toy"));
-            Match(tile => tile.ContainItem<SpawningAccessoryItem>());
             Assert.Equal(toys, Board.CountItems(new MatchingSetting(MatchingSetting.Type.StartsWith, "Toy")));
+            Assert.Equal(treats, Board.CountItems(new MatchingSetting(MatchingSetting.Type.StartsWith, "Treat")));
 
             Match(tile => tile.ContainItem<ClearanceMatchingItem>());
             Run("wait 2");
@@ -275,6 +276,10 @@ namespace IxroMex.Tests
             Assert.Equal(0, Balance(ItemType.Shuffle));
             Assert.False(Clock.IsPause);
             Assert.True(Board.HasMoreMove());
+
+            Run("click Pause", "click Quit");
+            Example.Program.Boot(dataPath);
+            Assert.Equal(new[] { 1, 0, 0 }, new[] { Balance(ItemType.Hint), Balance(ItemType.Shuffle), Balance(ItemType.TenSeconds) });
         }
 
         [Fact]

@@ -183,8 +183,10 @@ namespace IxroMex.Tests
             Assert.Equal(new[] { 1 }, Ids(Progress.MissionHistory));
             Assert.Equal(new[] { 3, 4 }, Ids(Game.progressManager.NewMissions));
 
+            // 550 points after the submit: past the table's three levels and level 4 (350-549, the cap's 200 wide).
+            Game.playerManager.playerData.IncreaseExp(490);
             Run("click Submit mission 1");
-            Assert.Equal(2, Game.playerManager.playerData.ExpLevel);
+            Assert.Equal(5, Game.playerManager.playerData.ExpLevel);
             Assert.Equal(1, PlayerPrefs.GetInt("RatingReminder"));
             Assert.Contains(Game.rewardManager.pendingRewards, r => r.reward.itemType == ItemType.Coin && r.reward.amount == 50);
             Assert.Equal(new[] { 3, 4, 5 }, Ids(Game.progressManager.NewMissions));

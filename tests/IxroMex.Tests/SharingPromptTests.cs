@@ -278,6 +278,8 @@ namespace IxroMex.Tests
             Assert.Contains("popup AlertPopup: Oops, hold on... | Are you sure to quit?", Screen());
             Run("click Cancel");
             Assert.False(Host.QuitRequested);
+            Run("key escape", "key escape", "click Cancel", "click Cancel");
+            Assert.DoesNotContain("AlertPopup", Screen());
             Run("key escape", "click OK");
             Assert.True(Host.QuitRequested);
         }
