@@ -19,8 +19,8 @@ namespace IxroMex.Config
 		public Reward[] capLevelRewards;
 
 		/// <summary>
-		/// Level numbers start at 1; the last level's range is capLevelExpPoints wide, and max is
-		/// one below the next level's minimum.
+		/// Level numbers start at 1; the last level's range, and each one above it, is
+		/// capLevelExpPoints wide, and max is one below the next level's minimum.
 		/// </summary>
 		public MinMaxInt GetLevelExpRange(int levelNumber) {
 			MinMaxInt range = new MinMaxInt ();
