@@ -36,9 +36,11 @@ namespace Example
 
             string line;
             bool running = true;
+            int errors = 0;
             while (running && (line = Console.ReadLine()) != null)
             {
                 running = Execute(line, Console.Out);
+                errors = PrintErrors(errors);
             }
             if (running)
             {
@@ -46,7 +48,18 @@ namespace Example
             }
             // The app closes: the scripts hear it, and the engine writes PlayerPrefs on the way out.
             Application.Quit();
+            PrintErrors(errors);
             PlayerPrefs.Save();
+        }
+
+        /// <summary>The engine's console: a line for each script error not yet printed (the first ones are); returns how many are.</summary>
+        static int PrintErrors(int printed)
+        {
+            for (; printed < Host.Exceptions.Count; printed++)
+            {
+                Console.WriteLine(Host.Exceptions[printed].GetType().Name + ": " + Host.Exceptions[printed].Message);
+            }
+            return printed;
         }
 
         public static void Boot(string dataPath)
@@ -145,7 +158,7 @@ namespace Example
                 return;
             }
             TileBehaviour view = manager.boardBehaviour.tileBehaviours[board[row, col]];
-            Guard(() => view.GetComponent<TapGesture>().Tap());
+            Host.Guard(() => view.GetComponent<TapGesture>().Tap());
         }
 
         /// <summary>
@@ -194,28 +207,15 @@ namespace Example
             Toggle toggle = target.GetComponent<Toggle>();
             if (button != null)
             {
-                Guard(() => button.onClick.Invoke());
+                Host.Guard(() => button.onClick.Invoke());
             }
             else if (toggle != null)
             {
-                Guard(() => toggle.isOn = !toggle.isOn);
+                Host.Guard(() => toggle.isOn = !toggle.isOn);
             }
             else
             {
-                Guard(() => target.GetComponent<PressGesture>().Press());
-            }
-        }
-
-        /// <summary>A script's exception is logged and the game goes on, as in the engine.</summary>
-        static void Guard(Action action)
-        {
-            try
-            {
-                action();
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
+                Host.Guard(() => target.GetComponent<PressGesture>().Press());
             }
         }
 

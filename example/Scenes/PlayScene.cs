@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using IxroMex;
 using IxroMex.Core;
 using IxroMex.Graphics;
@@ -6,6 +7,7 @@ using Ricimi;
 using SWS;
 using UnityEngine;
 using UnityEngine.AI;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Example
@@ -70,7 +72,7 @@ namespace Example
 
         /// <summary>
         /// The dog beside the board: it roams, comes to watch the board and reacts to the match; SummonDog calls it
-        /// over (not in crazy missions). Its two paths move it.
+        /// over (not in crazy missions). Its two paths move it; the vantage path's end is the vantage point.
         /// </summary>
         static void PlayDog(GameObject canvas, GameObject prefabs)
         {
@@ -82,15 +84,17 @@ namespace Example
             dog.vantageAction = new DogNPCBehaviour.VantageAction();
             dog.summonAction = new DogNPCBehaviour.SummonAction();
             dog.movement = new DogNPCBehaviour.MovePath { randomPath = DogPath(go, -4, 4), vantagePath = DogPath(go, 3, 5) };
+            dog.movement.vantagePath.events[1].AddListener(dog.OnVantagePoint);
             dog.barkSound = go.AddComponent<AudioSource>();
             Build.Button(canvas, "SummonDog", dog.Summon).gameObject.AddComponent<DogSummonButton>();
         }
 
-        /// <summary>A path of two waypoints, at x = from and x = to.</summary>
+        /// <summary>A path of two waypoints, at x = from and x = to, with an event for each.</summary>
         static navMove DogPath(GameObject dog, float from, float to)
         {
             var path = dog.AddComponent<navMove>();
             path.waypoints = new[] { Build.Child(dog, "Waypoint").transform, Build.Child(dog, "Waypoint").transform };
+            path.events = new List<UnityEvent> { new UnityEvent(), new UnityEvent() };
             path.waypoints[0].position = new Vector3(from, 0, 0);
             path.waypoints[1].position = new Vector3(to, 0, 0);
             return path;

@@ -10,7 +10,7 @@ namespace Example
     {
         /// <summary>
         /// On the home screen: SignIn (shown while offline) signs in again; Leaderboards, Achievements and AppInvite
-        /// open their popups.
+        /// open their popups. Opening AppInvite captures the app card that TweetApp sends.
         /// </summary>
         static void Social(GameObject canvas, GameObject prefabs)
         {
@@ -26,10 +26,12 @@ namespace Example
             OpenerButton<PopupOpener>(canvas, "Achievements", Achievements(prefabs));
 
             var invite = Build.Popup<AppInvitePopup>(prefabs, "AppInvitePopup");
-            invite.appCardOpener = Build.Add<AppCardOpener>(invite.gameObject, "AppCard");
+            var card = Build.Popup<Popup>(prefabs, "AppCardPopup", false);
+            Build.Label(card.gameObject, "Title", "Play with me!");
+            invite.appCardOpener = Build.Opener<AppCardOpener>(canvas, "AppCard", card);
             Build.Button(invite.gameObject, "InviteApp", invite.SendAppInvite);
             Build.Button(invite.gameObject, "TweetApp", invite.SendAppTweet);
-            OpenerButton<PopupOpener>(canvas, "AppInvite", invite);
+            OpenerButton<PopupOpener>(canvas, "AppInvite", invite).onPopupOpened.AddListener(invite.appCardOpener.CreateAppCard);
         }
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace NatCamU.Core.Utilities
         /// quarter turns clockwise: 0 none, 1 a quarter, 2 a half, 3 three quarters. A quarter or
         /// three-quarter turn makes dst height x width.
         /// </summary>
-        public static void RotateImage(Color32[] src, Color32[] dst, int width, int height, byte rotation)
+        public static void RotateImage(Color32[] dst, Color32[] src, int width, int height, byte rotation)
         {
             for (int y = 0; y < height; y++)
             {

@@ -28,7 +28,8 @@ namespace UnityEngine
         public static string productName { get { return "IxroMex"; } }
         public static string version { get { return "1.0"; } }
 
-        /// <summary>Sends OnApplicationQuit to the scripts and sets Host.QuitRequested; the host ends its loop.</summary>
+        /// <summary>Sends OnApplicationQuit to the scripts, sets Host.QuitRequested and takes down every object (OnDisable,
+        /// OnDestroy); the host ends its loop.</summary>
         public static void Quit()
         {
             Host.Quit();

@@ -142,6 +142,9 @@ namespace UnityEngine
                 return;
             SendToAll("OnApplicationQuit", null);
             QuitRequested = true;
+            foreach (GameObject go in s_Objects.ToArray())
+                if (go.transform.m_Parent == null)
+                    DestroyNow(go);
         }
 
         internal static void Register(GameObject go) { s_Objects.Add(go); }
@@ -304,7 +307,9 @@ namespace UnityEngine
             }
         }
 
-        internal static void Guard(Action action)
+        /// <summary>Runs a call into the scripts from outside them (the engine's, the host's clicks and taps); an exception is
+        /// logged and kept in Exceptions, and the caller goes on.</summary>
+        public static void Guard(Action action)
         {
             try
             {

@@ -235,6 +235,7 @@ namespace IxroMex.Tests
             string tweet = SPShareUtility.Shares.Last(s => s.Method == "TwitterShare").Texts[0];
             Assert.StartsWith("Play " + Application.productName + " with me! " + SocialManager.AppStoreUrl, tweet);
             Assert.DoesNotContain("APP_", tweet);
+            Assert.NotNull(SPShareUtility.Shares.Last(s => s.Method == "TwitterShare").Texture);
         }
 
         [Fact]

@@ -112,6 +112,7 @@ namespace IxroMex.Tests
             GameObject art = dog.GetComponentInChildren<SpriterDotNetBehaviour>().gameObject;
             Run("click SummonDog");
             Assert.Equal(dog.superSonic, dog.movement.vantagePath.Speed);
+            Assert.True(dog.summonAction.actionStarted);
 
             Run("click Pause", "wait 3");
             Assert.NotNull(Find<ActiveDog>());

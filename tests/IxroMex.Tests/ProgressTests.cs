@@ -121,6 +121,13 @@ namespace IxroMex.Tests
             Assert.Contains("Playing Overheat", Screen());
             Assert.Equal(new[] { 3, 4 }, Ids(Game.progressManager.NewMissions));
             Assert.Equal(new[] { 3600, 3600 }, waits);
+
+            // The app closes: the clock saved on the way out is the one the game had, not the one of the last scene.
+            float atExit = Game.clockManager.playingTime;
+            Application.Quit();
+            PlayerPrefs.Save();
+            Example.Program.Boot(dataPath);
+            Assert.InRange(Game.clockManager.playingTime, atExit - 3, atExit);
         }
 
         [Fact]

@@ -121,7 +121,7 @@ namespace IxroMex.Tests
 
             Run("click Instagram");
             Assert.Equal("Me and my dog in IxroMex " + Tags, SPInstagram.Instance.Posts[0].Texts[0]);
-            Assert.NotNull(SPInstagram.Instance.Posts[0].Texture);
+            Assert.NotEqual(default(Color32), SPInstagram.Instance.Posts[0].Texture.GetPixels32()[0]);
             Assert.True(booth.uiHolder.activeSelf);
             Assert.True(NatCam.IsPlaying);
             Assert.Empty(Host.Exceptions);
