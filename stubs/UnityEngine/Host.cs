@@ -111,9 +111,7 @@ namespace UnityEngine
         /// Random and reloads PlayerPrefs from the current Application.persistentDataPath.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in s_Objects.ToArray())
-                if (go.transform.m_Parent == null)
-                    DestroyNow(go);
+            DestroyAll();
             s_Objects.Clear();
             s_Behaviours.Clear();
             s_Coroutines.Clear();
@@ -142,6 +140,12 @@ namespace UnityEngine
                 return;
             SendToAll("OnApplicationQuit", null);
             QuitRequested = true;
+            DestroyAll();
+        }
+
+        /// <summary>Takes down every object, kept ones too, with their OnDisable and OnDestroy.</summary>
+        private static void DestroyAll()
+        {
             foreach (GameObject go in s_Objects.ToArray())
                 if (go.transform.m_Parent == null)
                     DestroyNow(go);
