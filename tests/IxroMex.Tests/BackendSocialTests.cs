@@ -314,9 +314,8 @@ namespace IxroMex.Tests
         [Fact]
         public void AMilestoneReachedBySyncedStatisticsIsRewardedOnceOnALaterSceneLoadAndShared()
         {
-            BrainCloudServer.Gamification = ("{'achievements':[{'achievementId':'first','title':'First steps','description':'Win stars','imageUrl':''}],"
-                + "'milestones':[{'id':'m1','title':'Stars','description':'Win 6 stars','category':'play','status':'UNLOCKED',"
-                + "'thresholds':{'playerStatistics':{'statistics':{'stars':6}}},'rewards':{'achievement':'first','currency':{'BasicCoin':50}}}]}").Replace('\'', '"');
+            // The start's server: a milestone of 6 stars.
+            Example.GameData.Server();
             Run("wait 1");
             Player.playerData.UpdateStats(new PlayerStats { stars = 3 });
             Player.playerData.Save();
