@@ -52,7 +52,7 @@ namespace Example
             PlayerPrefs.Save();
         }
 
-        /// <summary>The engine's console: a line for each script error not yet printed (the first ones are); returns how many are.</summary>
+        /// <summary>The engine's console: a line for each script error after the first `printed` ones; returns how many are printed now.</summary>
         static int PrintErrors(int printed)
         {
             for (; printed < Host.Exceptions.Count; printed++)
