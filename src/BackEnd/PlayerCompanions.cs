@@ -35,8 +35,7 @@ namespace IxroMex.BackEnd
 		{
 			get
 			{
-				// A negative index is read as 0. The index is not checked against the list size,
-				// so it must stay below dogs.Count, for example after SyncDogs shrinks the list.
+				// A negative index is read as 0; SyncDogs keeps the index below dogs.Count.
 				return dogs.Count > 0 ? dogs[activeDogIndex >= 0 ? activeDogIndex : 0] : null;
 			}
 		}
@@ -91,8 +90,9 @@ namespace IxroMex.BackEnd
 			
 		public void SyncDogs(List<DogData> serverDogs) 
 		{
-			// Keeps the caller's list itself, not a copy. activeDogIndex is left unchanged.
+			// Keeps the caller's list itself, not a copy. The active index is clamped to the new list.
 			dogs = serverDogs;
+			activeDogIndex = Mathf.Min(activeDogIndex, dogs.Count - 1);
 			SetDirty();
 		}
 		

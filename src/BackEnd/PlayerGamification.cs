@@ -146,17 +146,11 @@ namespace IxroMex.BackEnd
 
 		public bool AddAchievedAchievement(string achievementName)
 		{
-			// Returns true on the first call for a name even when a milestone grants it. In that
-			// case the name is not recorded here and is expected to arrive through milestone
-			// rewards.
+			// Returns true on the first call for a name, including one that a milestone grants.
 			if (!achievedAchievements.Contains(achievementName))
 			{
-				BCMilestone milestone = GetAchievementMilestone(achievementName);
-				if (milestone == null) 
-				{
-					achievedAchievements.Add(achievementName);
-					SetDirty();
-				}
+				achievedAchievements.Add(achievementName);
+				SetDirty();
 				return true;
 			}
 			return false;

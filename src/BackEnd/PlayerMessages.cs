@@ -95,9 +95,8 @@ namespace IxroMex.BackEnd
 
 		public void LoadFromJson(JsonData response)
 		{
-			// Only the shared list is cleared, so player messages from an earlier load stay in
-			// playerMessages and repeat on each reload.
 			messages.Clear();
+			playerMessages.Clear();
 
 			ReadPlayerMessages(response["yourMessages"]);
 			ReadFriendMessages(response["friendMessages"]);

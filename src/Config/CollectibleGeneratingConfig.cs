@@ -67,7 +67,8 @@ namespace IxroMex.Config
 				{
 					// Index must be below the number of pairs found, or the lookup throws.
 					TilePair nextTilePair = tilePairs[Generator.Next(targetChooser)];
-					if (attachableItem.Attachable(nextTilePair.first))
+					if (attachableItem.Attachable(nextTilePair.first) &&
+					    attachableItem.Attachable(nextTilePair.second))
 					{
 						nextTilePair.first.AddItem(attachableItem);
 						Debug.Log("Added Item " + attachableItem + " -> " + nextTilePair.first);
@@ -125,7 +126,7 @@ namespace IxroMex.Config
 				if (numRenewTiles <= setting.maxRenewTiles)
 					return setting.generatedItems;
 
-			return null;
+			return new WeightedInt[0];
 		}
 
 		/// <summary>

@@ -148,19 +148,24 @@ namespace IxroMex.Config
 					// item goes on the first tile only.
 					if (pairRequest.itemCount == 2)
 					{
-						IItemAttachable item = Generator.Next(generator);
-						if (pair.first.AddItem(item))
+						try
 						{
-							result = true;
-							pairRequest.itemCount--;
-							renewTiles.Add(pair.first);
-						}
-						item = Generator.Next(generator);
-						if (pair.second.AddItem(item))
-						{
-							result = true;
-							pairRequest.itemCount--;
-							renewTiles.Add(pair.second);
+							IItemAttachable item = Generator.Next(generator);
+							if (pair.first.AddItem(item))
+							{
+								result = true;
+								pairRequest.itemCount--;
+								renewTiles.Add(pair.first);
+							}
+							item = Generator.Next(generator);
+							if (pair.second.AddItem(item))
+							{
+								result = true;
+								pairRequest.itemCount--;
+								renewTiles.Add(pair.second);
+							}
+						}catch(TimeoutException e) {
+							Debug.LogWarning("Genearting item timeout " + e.Message);
 						}
 					}
 					else if (pair.first.AddItem(pairRequest.item))

@@ -121,6 +121,7 @@ namespace IxroMex.Config
 				if (!itemStock [stockIndex].fixedInstances || itemStock [stockIndex].availableCount <= 0) {
 					break;
 				}
+				item = generators [stockIndex].Next ();
 			}
 			if (numPlaced == 0) {
 				return false;
@@ -182,10 +183,9 @@ namespace IxroMex.Config
 			for (int i = 0; i < itemStock.Length; i++) {
 				ItemStock stock = itemStock [i];
 				float avgClearance = (stock.minBoardClearance + stock.maxBoardClearance) / 2;
-				// If no available stock has items on the board, maxItemCount stays 0 and this
-				// float division gives infinity or NaN; unavailable stocks keep the itemCount from
-				// an earlier call.
-				stock.readyIndicator = ((float)0.9) * stock.itemCount / maxItemCount * boardClearance / avgClearance;
+				// If no available stock has items on the board, maxItemCount stays 0 and every
+				// indicator is 0; unavailable stocks keep the itemCount from an earlier call.
+				stock.readyIndicator = maxItemCount > 0 ? ((float)0.9) * stock.itemCount / maxItemCount * boardClearance / avgClearance : 0;
 			}
 
 			// The chosen stock is always shown as fully ready, whatever the formula gave.

@@ -38,7 +38,7 @@ namespace IxroMex.Config
 					// Draws numSamples values once per generator build, and later items come only
 					// from that subset.
 					var samples = new System.Collections.Generic.List<int>(itemSetting.Values.SampleRandom(numSamples));
-					Debug.Log("TileItemCollection - Sub items: " + samples);
+					Debug.Log("TileItemCollection - Sub items: " + string.Join(", ", samples));
 					return Generator.ChooseUniformRandom(samples).Select(x => CreateItem(x));
 				default:
 					return Generator.ChooseUniformRandom(itemSetting.Values).Select(x => CreateItem(x));

@@ -19,7 +19,7 @@ namespace IxroMex.Graphics
         private float alphaDelta;
         private const float timeDelta = 0.01f;
 
-        void Start()
+        void OnEnable()
         {
             // Example: alpha 0.3 over 0.5 s in 0.01 s steps gives 50 steps of 0.006. The real
             // duration is longer because waits end on frame boundaries.
@@ -67,13 +67,14 @@ namespace IxroMex.Graphics
 
         private void OnMatchingStart(object sender, System.EventArgs args)
         {
-            // Fades are not stopped before a new one starts, so an opposing fade can run at the
-            // same time.
+            // A new fade stops the one running, so opposing fades never run at the same time.
+            StopAllCoroutines();
             StartCoroutine(IncreaseOverlay());
         }
 
         private void OnMatchingFinish(object sender, System.EventArgs args)
         {
+            StopAllCoroutines();
             StartCoroutine(DecreaseOverlay());
         }
 

@@ -16,7 +16,7 @@ namespace IxroMex.Graphics
         public GameObject collectibleItemPrefab;
         public int maxItemsEffect = 5;
 
-        void Start()
+        void OnEnable()
         {
             GameManager.instance.eventManager.onMatchingFinish.AddListener(OnMatchingFinish);
         }

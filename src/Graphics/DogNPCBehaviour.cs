@@ -119,18 +119,20 @@ namespace IxroMex.Graphics
 
     private void OnGamePause(object sender, System.EventArgs args)
     {
+      CancelInvoke("Show");
       Hide();
     }
 
     private void OnGameResume(object sender, System.EventArgs args)
     {
-      // Reappears one second after resume rather than at once; a pause within that second still
-      // lets the pending Show run.
+      // Reappears one second after resume rather than at once; a pause or game over within that
+      // second cancels the pending Show.
       Invoke("Show", 1f);
     }
 
     private void OnGameOver(object sender, System.EventArgs args)
     {
+      CancelInvoke("Show");
       Hide();
     }
 
@@ -392,9 +394,9 @@ namespace IxroMex.Graphics
 
     private void OnSummonAction()
     {
-      // A failed roll retries at the next check with the duration unchanged, since it is not reset
-      // here.
-      if (GLRandom.Bool(vantageAction.stayProbability))
+      // Rolls only once the dog has arrived and settled. A failed roll retries at the next check
+      // with the duration unchanged, since it is not reset here.
+      if (summonAction.actionStarted && GLRandom.Bool(vantageAction.stayProbability))
       {
         SwitchBehaviour(BehaviourStage.Vantage);
       }

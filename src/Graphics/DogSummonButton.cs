@@ -9,10 +9,8 @@ namespace IxroMex.Graphics
     /// </summary>
     public class DogSummonButton : MonoBehaviour
     {
-        void Start()
+        void OnEnable()
         {
-            // The listener is added in Start but removed in OnDisable. Re-enabling the object does
-            // not add it again.
             GameManager.instance.eventManager.onGameStart.AddListener(OnGameStart);
         }
 

@@ -185,7 +185,8 @@ namespace IxroMex.Graphics {
    // Setting the state runs OnNewGame straight away, so the game, board view and level must be
    // ready before this line.
    stateManager.CurrentState = GameState.NewGame;
-   attentionTrigger.Start();
+   if (attentionTrigger != null)
+    attentionTrigger.Start();
   }
 
   public void SelectTile(Tile tile)

@@ -35,7 +35,10 @@ namespace IxroMex.Graphics
 
       defaultMusic = m_audioSource.clip;
       currentMusic = defaultMusic;
+    }
 
+    private void OnEnable()
+    {
       GameEventManager eventManager = GameManager.instance.eventManager;
 
       eventManager.onGameBoardUpdate.AddListener(OnGameBoardUpdate);

@@ -38,7 +38,7 @@ namespace IxroMex.Graphics
         public AudioSource hintSound;
         public AudioSource shuffleSound;
 
-        void Start()
+        void OnEnable()
         {
             var eventManager = GameManager.instance.eventManager;
             eventManager.onGameStart.AddListener(OnGameStart);

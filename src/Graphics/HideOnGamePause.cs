@@ -10,7 +10,7 @@ namespace IxroMex.Graphics
     {
         public GameObject[] applyGameObjects;
 
-        void Start()
+        void OnEnable()
         {
             // Game over is not followed by a show, so the objects stay hidden unless resume fires.
             GameManager.instance.eventManager.onGamePause.AddListener(OnHide);

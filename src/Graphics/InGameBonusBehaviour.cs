@@ -26,7 +26,7 @@ namespace IxroMex.Graphics
 
     public float bonusDelay = 1f;
 
-    private void Start()
+    private void OnEnable()
     {
       GameManager.instance.eventManager.onMatchingFinish.AddListener(OnMatchingFinish);
     }

@@ -14,7 +14,7 @@ namespace IxroMex.Graphics
         public AudioSource collectSound;
         public int maxItemsEffect = 5;
 
-        void Start()
+        void OnEnable()
         {
             GameManager.instance.playerManager.onInventoryUpdated.AddListener(OnInventoryUpdated);
         }

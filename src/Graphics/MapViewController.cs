@@ -47,8 +47,9 @@ namespace IxroMex.Graphics {
             // and 1280 give a size range of 250 to 640.
             zoomRange = new MinMaxFloat(zoomMinHeight / 2, zoomMaxHeight / 2);
 
-            // Linear blend of the size range: 0 gives the min size, 1 gives the max.
-            camera.orthographicSize = zoomRange.min + (zoomRange.max - zoomRange.min) * initialZoom;
+            // Linear blend of the size range: 0 gives the min size, 1 gives the max; beyond them
+            // the size is clamped to the range.
+            camera.orthographicSize = zoomRange.Clamp(zoomRange.min + (zoomRange.max - zoomRange.min) * initialZoom);
             // The pan range depends on orthographicSize, so it must be computed after the size is
             // set.
             CalculatePanRange();

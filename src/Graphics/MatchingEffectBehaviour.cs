@@ -30,9 +30,13 @@ namespace IxroMex.Graphics
         public MatchingSetting collectibleName;
         private bool isApplied;
 
-        void Start()
+        void OnEnable()
         {
             GameManager.instance.eventManager.onGameReady.AddListener(OnGameReady);
+            if (isApplied)
+            {
+                GameManager.instance.eventManager.onMatchingFinish.AddListener(OnMatchingFinish);
+            }
         }
 
         void OnDisable()

@@ -57,6 +57,7 @@ namespace IxroMex.Graphics
         }
 
         private void OnApplicationQuit () {
+            CancelAll ();
             ScheduleNotification ();
         }
 

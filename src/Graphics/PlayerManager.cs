@@ -108,7 +108,7 @@ namespace IxroMex.Graphics
 		/// </summary>
 		public void UpdatePlayerData(JsonData data)
 		{
-			JsonData statistics = data["statistics"];
+			JsonData statistics = data.ValueAsJson("statistics");
 			if (statistics == null)
 			{
 				Debug.LogError("Missing statistics in response");

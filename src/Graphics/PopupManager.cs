@@ -56,12 +56,12 @@ namespace IxroMex.Graphics
 		}
 
 		/// <summary>
-		/// Only one progress popup is tracked; opening another loses the reference to the previous
-		/// one, which DismissProgressPopup then cannot close.
+		/// Only one progress popup is tracked; opening another closes the previous one first.
 		/// </summary>
 		public static void ProgressPopup(string message, bool addEllipsis = true)
 		{
 			PopupManager popupManager = GameManager.instance.popupManager;
+			DismissProgressPopup();
 			popupManager.progressPopup = popupManager.loadingProgressOpener.OpenPopup<LoadingPopup>();
 
 			if (addEllipsis)

@@ -61,6 +61,7 @@ namespace IxroMex.Graphics
         private IEnumerator ShowStarsRoutine(int stars, float delayPerStar)
         {
             // Example: 3 stars with a 0.5 s delay lights stars 1, 2 and 3 at 0 s, 0.5 s and 1 s.
+            ShowStars(0);
             for (int star = 1; star <= stars; star++)
             {
                 ShowStars(star);

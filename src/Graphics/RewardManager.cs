@@ -95,7 +95,7 @@ namespace IxroMex.Graphics
 				List<Reward> pendingRewards = gamification.GetPendingRewards();
 				if (pendingRewards.Count > 0)
 				{
-					RewardManager.AddRewards(pendingRewards, false, 0);
+					RewardManager.AddRewards(pendingRewards, false, 0, true);
 				}
 
 				if (this.pendingRewards.Count == 0)
@@ -143,13 +143,16 @@ namespace IxroMex.Graphics
 				bool firstTime = gamification.AddAchievedAchievement(request.reward.achievementName);
 				gamification.Save();
 
-				// A repeated achievement shows nothing and does not advance the queue until the
-				// next scene load or popup close.
+				// A repeated achievement shows nothing and the queue goes on to the next reward.
 				if (firstTime)
 				{
 					Achievement achievement = gamification.GetAchievement(request.reward.achievementName);
 					var rewardPopup = achievementRewardOpener.OpenPopup<AchievementRewardPopup>();
 					rewardPopup.ShowReward(achievement);
+				}
+				else
+				{
+					ShowNextPendingReward();
 				}
 			}
 			else

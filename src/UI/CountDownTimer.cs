@@ -79,12 +79,13 @@ namespace IxroMex.UI
                 }
             }
 
-            // Under one hour the shorter format is used, e.g. 754 seconds shows "12:34". An empty
-            // zeroHourFormat always uses the full format.
-            if (currentValue.Hours == 0 && zeroHourFormat.Length > 0) {
+            // Under one hour the shorter format is used, e.g. 754 seconds shows "12:34"; a day or
+            // more counts on in hours, e.g. two days show "48:00:00". An empty zeroHourFormat
+            // always uses the full format.
+            if ((int)currentValue.TotalHours == 0 && zeroHourFormat.Length > 0) {
                 counterText.text = string.Format(zeroHourFormat, currentValue.Minutes, currentValue.Seconds);
             } else {
-                counterText.text = string.Format(counterFormat, currentValue.Hours, currentValue.Minutes, currentValue.Seconds);
+                counterText.text = string.Format(counterFormat, (int)currentValue.TotalHours, currentValue.Minutes, currentValue.Seconds);
             }
         }
     }

@@ -29,7 +29,7 @@ namespace IxroMex.UI
         {
             // Nothing is shown until SetText is called. The format's placeholders must not exceed
             // the number of values, or string.Format throws.
-            if(currentValues!=null)
+            if(currentValues!=null && text!=null)
                 text.text = string.Format(textFormat, currentValues);
         }
     }

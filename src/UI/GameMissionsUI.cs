@@ -10,8 +10,7 @@ namespace IxroMex.UI {
         public ParticleSystem particles;
         public AnimationTrigger missionsReadyAnimation;
 
-        // Start is called before the first frame update
-        private void Start() {
+        private void OnEnable() {
             // Listen for game start
             Debug.Log("OnGameStart.AddListener@GameCollectibles");
             // Counters are built on game start, once the level config and game exist.

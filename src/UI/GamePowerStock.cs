@@ -29,9 +29,13 @@ namespace IxroMex.UI {
 		public AnimationTrigger stockReadyAnimation;
 
 		List<PowerItemStock> powerItemBehaviours;
+		PowerGeneratingConfig powerConfig;
 
 		void Start(){
 			powerItemBehaviours = new List<PowerItemStock>();
+		}
+
+		void OnEnable(){
 			GameManager.instance.eventManager.onGameStart.AddListener (OnGameStart);
 			GameManager.instance.eventManager.onGameBoardUpdate.AddListener (OnBoardUpdate);
 			GameManager.instance.eventManager.onMatchingFinish.AddListener (OnMatchingFinish);
@@ -43,8 +47,14 @@ namespace IxroMex.UI {
 			GameManager.instance.eventManager.onMatchingFinish.RemoveListener (OnMatchingFinish);
 		}
 
+		void OnDestroy(){
+			if (powerConfig != null) {
+				powerConfig.onStockUpdate.RemoveListener (OnStockUpdate);
+			}
+		}
+
 		void OnGameStart(object sender, EventArgs args){
-			PowerGeneratingConfig powerConfig = Singleton<GamePlayManager>.Instance.levelConfig.powerGeneratorConfig;
+			powerConfig = Singleton<GamePlayManager>.Instance.levelConfig.powerGeneratorConfig;
 
 			if (powerConfig != null) {
 				
@@ -53,8 +63,8 @@ namespace IxroMex.UI {
 					CreateCounter (stock);
 				}
 
-				// Added on every game start, so a repeated start on the same config would register
-				// this listener twice.
+				// Added on every game start and removed when this panel is destroyed, so a later
+				// scene's start on the same config does not call this panel.
 				powerConfig.onStockUpdate.AddListener (OnStockUpdate);
 				if (stockReadyAnimation != null) {
 					stockReadyAnimation.Trigger ();

@@ -15,7 +15,7 @@ namespace IxroMex.UI{
 			itemType = ItemType.Hint;
 		}
 
-		void Start(){
+		void OnEnable(){
 			GameManager.instance.eventManager.onMatchingFinish.AddListener (OnMatchingFinish);
 		}
 

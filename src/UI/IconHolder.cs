@@ -20,9 +20,7 @@ namespace IxroMex.UI
             if (iconRenderer)
                 iconRenderer.sprite = icon;
 
-            // Shadow sprites are set only when shadowImage is assigned; a shadowRenderer on its
-            // own is left unchanged.
-            if (shadowImage != null)
+            if (shadowImage != null || shadowRenderer != null)
             {
                 if(shadowImage)
                     shadowImage.sprite = iconShadow!=null ? iconShadow : icon;

@@ -30,14 +30,17 @@ namespace IxroMex.UI {
             // Check profile change => interactive button
             if (online != m_online) {
                 m_online = online;
-                onlineStatus.Swap(m_online);
+                if (onlineStatus != null)
+                    onlineStatus.Swap(m_online);
                 if (authenticateButton) {
                     // Once online the login button is hidden, not just disabled; offline it is
-                    // made tappable to retry.
+                    // shown again and made tappable to retry.
                     if (m_online)
                         authenticateButton.gameObject.SetActive(false);
-                    else
+                    else {
+                        authenticateButton.gameObject.SetActive(true);
                         authenticateButton.SetInteractable(true);
+                    }
                 }
             }
         }

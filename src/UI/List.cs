@@ -57,7 +57,7 @@ namespace IxroMex.UI
             var rect = contentHolder as RectTransform;
             // Leaves room for two spare rows with a floor: 10 items at 100 gives 1200, and 3 items
             // gives 800.
-            rect.sizeDelta = new Vector2(rect.sizeDelta.x, Mathf.Max(minContentHeight, (items.Count+2) * itemHeight));
+            rect.sizeDelta = new Vector2(rect.sizeDelta.x, Mathf.Max(minContentHeight, (itemScripts.Count+2) * itemHeight));
         }
 
         public void ClearItems()

@@ -159,6 +159,8 @@ namespace IxroMex.UI {
 		}
 
 		public void Resume(){
+			// The photo frozen on the preview is released as the camera goes live again.
+			Destroy (natCam.preview.material.mainTexture);
 			uiHolder.SetActive (true);
 			NatCam.Play (null);
 			cameraLive = true;
@@ -173,7 +175,6 @@ namespace IxroMex.UI {
 			cameraLive = false;
 			
 			natCam.preview.material.mainTexture = texture;
-			Destroy (texture);
 
 			// 1 for portrait, -1 for upside-down portrait, 0 for all other orientations.
 			int deviceOrientation = 0;

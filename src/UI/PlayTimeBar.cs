@@ -58,7 +58,7 @@ namespace IxroMex.UI {
 			progressBar = GetComponentInChildren<ProgressBar>();
 		}
 
-		void Start(){
+		void OnEnable(){
 			GameManager.instance.eventManager.onGameStart.AddListener (OnGameStart);
 			GameManager.instance.eventManager.onGameOver.AddListener (OnGameOver);
 		}

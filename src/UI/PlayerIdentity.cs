@@ -25,10 +25,12 @@ namespace IxroMex.UI {
 
         // Start is called before the first frame update
         private void Start() {
-            // Registered in Start but removed in OnDisable, so re-enabling this object does not
-            // listen again.
-            GameManager.instance.playerManager.onProfileUpdate.AddListener(LoadProfile);
             LoadProfile();
+        }
+
+        // Listen for profile updates while enabled
+        private void OnEnable() {
+            GameManager.instance.playerManager.onProfileUpdate.AddListener(LoadProfile);
         }
 
         // Remove profile update listener on disable

@@ -23,16 +23,18 @@ namespace IxroMex.UI
 
         virtual protected void Start ()
         {
-            UpdateCounters();
             // Filled once at start, then refreshed on profile or inventory changes.
+            UpdateCounters();
+        }
+
+        void OnEnable ()
+        {
             GameManager.instance.playerManager.onProfileUpdate.AddListener(UpdateCounters);
             GameManager.instance.playerManager.onInventoryUpdated.AddListener(OnInventoryUpdated);
         }
 
         virtual protected void OnDisable ()
         {
-            // Listeners are added in Start but removed here, so re-enabling does not subscribe
-            // again.
             GameManager.instance.playerManager.onProfileUpdate.RemoveListener(UpdateCounters);
             GameManager.instance.playerManager.onInventoryUpdated.RemoveListener(OnInventoryUpdated);
         }

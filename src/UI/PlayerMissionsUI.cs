@@ -49,8 +49,11 @@ namespace IxroMex.UI
             // Two extra rows of height are kept beyond the counted items, with one used by the
             // challenge button.
             contentRect.sizeDelta = new Vector2(contentRect.sizeDelta.x, (numItems + 2) * itemHeight);
+        }
 
-            // Missions that become ready later are appended but do not grow the content height.
+        void OnEnable ()
+        {
+            // Missions that become ready later are appended, each growing the content height.
             GameManager.instance.progressManager.onMissionReady.AddListener(OnMissionReady);
         }
 
@@ -62,6 +65,8 @@ namespace IxroMex.UI
         private void OnMissionReady(MissionScore missionScore)
         {
             CreateMissionNewItem(missionScore);
+            RectTransform contentRect = (RectTransform)contentHolder;
+            contentRect.sizeDelta = new Vector2(contentRect.sizeDelta.x, contentRect.sizeDelta.y + itemHeight);
         }
         
         private void CreateMissionSubmitItem (MissionScore missionScore)

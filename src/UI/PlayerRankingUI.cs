@@ -29,7 +29,10 @@ namespace IxroMex.UI
         void Start()
         {
             ShowCurrentRanking();
+        }
 
+        void OnEnable()
+        {
             GameManager.instance.playerManager.onRankingUpdated.AddListener(OnRankingUpdated);
             GameManager.instance.playerManager.onPlayerLevelUp.AddListener(OnPlayerLevelUp);
         }

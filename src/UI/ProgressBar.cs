@@ -88,7 +88,7 @@ namespace IxroMex.UI
                 ShowValue(animatedValue);
                 yield return null;
             }
-            ShowValue(currentValue);
+            ShowValue(newValue);
             // Cleared so the setter knows no animation is running.
             changeRoutine = null;
         }

@@ -19,7 +19,7 @@ namespace IxroMex.UI
 
         public void ScrollTo(float position, UnityAction callback)
         {
-            // The callback stays stored, so a later ScrollTo without a callback runs it again.
+            // The callback runs once, when this scroll completes.
             scrollCompleteAction = callback;
             ScrollTo(position);
         }
@@ -56,8 +56,10 @@ namespace IxroMex.UI
             // waits actionDelay before notifying.
             yield return new WaitForSeconds(actionDelay);
 
-            if (scrollCompleteAction != null)
-                scrollCompleteAction();
+            UnityAction completeAction = scrollCompleteAction;
+            scrollCompleteAction = null;
+            if (completeAction != null)
+                completeAction();
 
             onScrollComplete.Invoke();
 

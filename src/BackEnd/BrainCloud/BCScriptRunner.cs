@@ -68,6 +68,7 @@ namespace IxroMex.BackEnd.BrainCloud
 		public BCScriptRunner AddParam(string name, ICollection value)
 		{
 			JsonData paramList = new JsonData();
+			paramList.SetJsonType(JsonType.Array);
 			if (value != null)
 			{
 				foreach (object item in value)
