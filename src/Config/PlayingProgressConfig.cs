@@ -47,8 +47,9 @@ namespace IxroMex.Config {
 			int difficulty = (maxMissionId + numTutorials - 1) % (1 + numMissionsPerCrazyGame);
 			if (difficulty == 0) {
 				result.difficulty = MissionDifficulty.Crazy;
+				// Crazy missions leave levelConfigName empty, so GetLevelConfig can't find them by
+				// name later.
 				result.levelConfig = crazyLevelConfigs.RandomItem ();
-				result.levelConfigName = result.levelConfig.name;
 			} else {
 				DifficultyLevelConfig difficultyLevelConfig = difficultyLevelConfigs.RandomItem ();
 				LevelConfig levelConfig = difficultyLevelConfig.levelConfigs.RandomItem ();

@@ -110,7 +110,8 @@ namespace IxroMex.Config
 					break;
 				}
 				TilePair pair = tilePairs.RandomItem ();
-				pair.first.AddItem (item);
+				// Pairs after the first get clones too, so no two tiles share one item instance.
+				pair.first.AddItem (numPlaced == 0 ? item : item.Clone ());
 				Debug.Log ("Added Item " + item + " -> " + pair.first.position);
 				// The second tile gets a clone so the two tiles of a pair never share one item
 				// instance.
@@ -121,7 +122,6 @@ namespace IxroMex.Config
 				if (!itemStock [stockIndex].fixedInstances || itemStock [stockIndex].availableCount <= 0) {
 					break;
 				}
-				item = generators [stockIndex].Next ();
 			}
 			if (numPlaced == 0) {
 				return false;

@@ -121,6 +121,16 @@ namespace IxroMex.Tests
             Assert.Null(Find<ActiveDog>());
             Assert.True(art.activeSelf);
 
+            // A pause within a second of resuming keeps the dog hidden.
+            GameEventManager events = GameManager.instance.eventManager;
+            events.OnGameResume(this, new GameResumeEvent());
+            events.OnGamePause(this, new GamePauseEvent("Pause"));
+            Run("wait 2");
+            Assert.False(art.activeSelf);
+            events.OnGameResume(this, new GameResumeEvent());
+            Run("wait 2");
+            Assert.True(art.activeSelf);
+
             Run("wait 60");
             Assert.Contains("popup GameOverPopup", Screen());
             Assert.NotNull(Find<ActiveDog>());

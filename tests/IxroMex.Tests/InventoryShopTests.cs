@@ -257,6 +257,29 @@ namespace IxroMex.Tests
             Assert.Equal(coins, Balance(ItemType.Coin));
             Run("click Close");
             Assert.Equal(coins + 20, Saved(ItemType.Coin));
+
+            // The milestone's achievement given again is not shown again, and the queue goes on to the next reward.
+            var achievement = new Reward { rewardType = Reward.RewardType.Achievement, achievementName = "first_win" };
+            RewardManager.AddRewards(new[] { achievement, new Reward { rewardType = Reward.RewardType.Items, itemType = ItemType.Coin, amount = 5 } }, false, 0);
+            Assert.DoesNotContain("AchievementRewardPopup", Screen());
+            Assert.Contains("popup RewardPopup: <Coin> | x5", Screen());
+        }
+
+        [Fact]
+        public void ASingleServerRewardSaysTheQueueIsEmptyOnlyOnceItIsClosed()
+        {
+            BrainCloudServer.Gamification = "{\"achievements\":[{\"achievementId\":\"first_win\",\"title\":\"First win\",\"description\":\"Win a level\","
+                + "\"imageUrl\":\"\"}],\"milestones\":[{\"id\":\"m1\",\"title\":\"First\",\"description\":\"\",\"category\":\"play\",\"status\":\"UNSATISFIED\","
+                + "\"rewards\":{\"achievement\":\"first_win\"}}]}";
+            int shown = 0;
+            GameManager.instance.rewardManager.onPendingRewardsShown.AddListener(() => shown++);
+
+            Run("click Play", "click Beagle", "click Confirm", "click Play");
+            Assert.Contains("popup AchievementRewardPopup: First win", Screen());
+            Assert.Equal(0, shown);
+            Run("click Close");
+            Assert.Equal(1, shown);
+            Assert.NotNull(Object.FindObjectOfType<GamePlayManager>().game);
         }
     }
 }

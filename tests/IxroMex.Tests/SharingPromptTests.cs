@@ -118,8 +118,11 @@ namespace IxroMex.Tests
             Run("click TakePicture");
             Assert.False(booth.uiHolder.activeSelf);
             Assert.Contains("popup SharePopup: Say cheese!", Screen());
+            Texture photo = booth.natCam.preview.material.mainTexture;
+            Assert.True(photo != null);
 
             Run("click Instagram");
+            Assert.True(photo == null);
             Assert.Equal("Me and my dog in IxroMex " + Tags, SPInstagram.Instance.Posts[0].Texts[0]);
             Assert.NotEqual(default(Color32), SPInstagram.Instance.Posts[0].Texture.GetPixels32()[0]);
             Assert.True(booth.uiHolder.activeSelf);
