@@ -59,12 +59,12 @@ namespace IxroMex.Core
                 }
 
                 // Seconds since the current phase began.
-                float currentTime = Time.time - lastTime;
+                float elapsedTime = Time.time - lastTime;
                 if (isLockOn)
                 {
                     // After lockTime seconds locked, the bubble leaves this tile and a fresh
                     // unlocked copy is moved elsewhere.
-                    if (currentTime >= lockTime)
+                    if (elapsedTime >= lockTime)
                     {
                         isLockOn = false;
                         lastTime = 0;
@@ -87,7 +87,7 @@ namespace IxroMex.Core
                 else
                 {
                     // After nolockTime seconds unlocked the lock turns on and the timer restarts.
-                    if (currentTime >= nolockTime)
+                    if (elapsedTime >= nolockTime)
                     {
                         isLockOn = true;
                         lastTime = 0;
