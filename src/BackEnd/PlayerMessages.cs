@@ -109,10 +109,10 @@ namespace IxroMex.BackEnd
 			var msgCol = data as System.Collections.IList;
 			foreach (var msgData in msgCol)
 			{
-				var jsonMons = msgData as JsonData;
+				var messageJson = msgData as JsonData;
 				try
 				{
-					var message = PlayerMessage.ParseJson(jsonMons);
+					var message = PlayerMessage.ParseJson(messageJson);
 					// A null recipient marks a message the player wrote.
 					message.recipient = null;
 					messages.Add(message);
@@ -134,8 +134,8 @@ namespace IxroMex.BackEnd
 			var msgCol = data as System.Collections.IList;
 			foreach (var fmsgData in msgCol)
 			{
-				var jsonMons = fmsgData as JsonData;
-				var friendId = jsonMons["userId"].ValueAsString(string.Empty);
+				var friendJson = fmsgData as JsonData;
+				var friendId = friendJson["userId"].ValueAsString(string.Empty);
 				var friend = playerFriends.GetFriend(friendId);
 
 				// Messages from users outside the friends list are dropped.
@@ -145,14 +145,14 @@ namespace IxroMex.BackEnd
 					continue;
 				}
 
-				var msgCol1 = jsonMons["entities"] as System.Collections.IList;
+				var entityList = friendJson["entities"] as System.Collections.IList;
 
-				foreach (var msgData in msgCol1)
+				foreach (var msgData in entityList)
 				{
-					var jsonMons1 = msgData as JsonData;
-					var data1 = jsonMons1["data"];
+					var entityJson = msgData as JsonData;
+					var entityData = entityJson["data"];
 
-					var sender = data1.ValueAsJson("sender"); 
+					var sender = entityData.ValueAsJson("sender"); 
 					// Entries carrying a sender are skipped; only those without one are kept as
 					// friend messages.
 					if (sender != null)
@@ -162,7 +162,7 @@ namespace IxroMex.BackEnd
 
 					try
 					{
-						var message = PlayerMessage.ParseJson(jsonMons1);
+						var message = PlayerMessage.ParseJson(entityJson);
 						message.recipient = friend;
 						messages.Add(message);
 					}
