@@ -144,11 +144,11 @@ namespace IxroMex.BackEnd
         {
             // A higher total wins; on an equal total, more stars wins. A full tie is not a record.
             // stats must be set on both.
-            var flag = newRecord.TotalScore.CompareTo(TotalScore);
-            if (flag == 0) {
+            var comparison = newRecord.TotalScore.CompareTo(TotalScore);
+            if (comparison == 0) {
                 return newRecord.AchievedStars > AchievedStars;
             }
-            return flag > 0;
+            return comparison > 0;
         }
 
         public override bool Equals(object obj)
