@@ -73,10 +73,10 @@ namespace IxroMex.BackEnd
 			foreach (string key in configJson.Keys) 
 			{
 				JsonData element = configJson.ValueAsJson(key);
-				Variable var = new Variable();
-				var.name = element["name"].ValueAsString(string.Empty);
-				var.value = element["value"].ValueAsString(string.Empty);
-				variables.Add(var);
+				Variable variable = new Variable();
+				variable.name = element["name"].ValueAsString(string.Empty);
+				variable.value = element["value"].ValueAsString(string.Empty);
+				variables.Add(variable);
 			}
 			SetDirty();
 		}
@@ -86,11 +86,11 @@ namespace IxroMex.BackEnd
 		/// </summary>
 		public string Get(VarName name, string defaultValue)
 		{
-			foreach (Variable var in variables)
+			foreach (Variable variable in variables)
 			{
-				if (var.name == name.ToString())
+				if (variable.name == name.ToString())
 				{
-					return var.value;
+					return variable.value;
 				}
 			}
 			return defaultValue;
