@@ -35,13 +35,13 @@ namespace IxroMex.BackEnd
 			SaveLoad.EncDelete("PlayerGamification");
 		}
 
-		public void SetDefaultAchievments(ICollection<Achievement> achievments)
+		public void SetDefaultAchievments(ICollection<Achievement> defaultAchievements)
 		{
 			// Defaults are used only while no achievements are present, so loaded or server data
 			// always takes precedence.
 			if (achievements.Count == 0) 
 			{
-				achievements.AddRange (achievments);
+				achievements.AddRange (defaultAchievements);
 			}
 		}
 
@@ -82,8 +82,8 @@ namespace IxroMex.BackEnd
 			}
 
 			milestones = new List<BCMilestone>();
-			achievementList = response["milestones"] as System.Collections.IList;
-			foreach (object milestoneItem in achievementList)
+			System.Collections.IList milestoneList = response["milestones"] as System.Collections.IList;
+			foreach (object milestoneItem in milestoneList)
 			{
 				BCMilestone milestone = BCMilestone.FromJson(milestoneItem as JsonData);
 				// Only milestones that have an achievement name are kept. They are sorted using
