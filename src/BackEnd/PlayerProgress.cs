@@ -38,9 +38,9 @@ namespace IxroMex.BackEnd
 		/// </summary>
 		public void UpdateMissionsLevelConfig(PlayingProgressConfig config)
 		{
-			foreach(var missionHisotry in this.missionHistory)
+			foreach(var playedMission in this.missionHistory)
 			{
-				missionHisotry.mission.levelConfig = config.GetLevelConfig(missionHisotry.mission);
+				playedMission.mission.levelConfig = config.GetLevelConfig(playedMission.mission);
 			}
 
 			foreach(var readyMission in this.readyMissions)
