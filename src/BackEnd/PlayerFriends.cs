@@ -70,7 +70,7 @@ namespace IxroMex.BackEnd
 			{
 				// Returns a new list of ids, so changing it does not affect the stored pending
 				// friends.
-				return pendingFriends.ConvertAll(input => input.id);
+				return pendingFriends.ConvertAll(friend => friend.id);
 			}
 		}
 
@@ -146,7 +146,7 @@ namespace IxroMex.BackEnd
 		public void ApproveRemovingFriends()
 		{
 			// Removes every friend whose id is staged for removal, then empties the stage.
-			friends.RemoveAll(obj => removingFriends.Contains(obj.id));
+			friends.RemoveAll(friend => removingFriends.Contains(friend.id));
 			removingFriends.Clear();
 			SetDirty();
 			Save();
