@@ -38,12 +38,12 @@ namespace IxroMex.BackEnd
 		/// </summary>
 		public void UpdateMissionsLevelConfig(PlayingProgressConfig config)
 		{
-			foreach(var playedMission in this.missionHistory)
+			foreach(var playedMission in missionHistory)
 			{
 				playedMission.mission.levelConfig = config.GetLevelConfig(playedMission.mission);
 			}
 
-			foreach(var readyMission in this.readyMissions)
+			foreach(var readyMission in readyMissions)
 			{
 				readyMission.mission.levelConfig = config.GetLevelConfig(readyMission.mission);
 			}

@@ -142,7 +142,7 @@ namespace IxroMex.BackEnd
 
 		public void LevelUp()
 		{
-			this.experienceLevel++;
+			experienceLevel++;
 			SetDirty();
 		}
 
