@@ -129,8 +129,8 @@ namespace IxroMex.Graphics {
    {
     // The milestone is capped at the milestone count. With 10 milestones, a cloud count of 12
     // gives milestone 10 and mission 12, and a count of 7 gives 7 for both.
-    int missionId = lastMissionId - 1 < progressConfig.milestones.Length ? lastMissionId : progressConfig.milestones.Length;
-    playerProgress.SetProgress(missionId, lastMissionId);
+    int milestoneId = lastMissionId - 1 < progressConfig.milestones.Length ? lastMissionId : progressConfig.milestones.Length;
+    playerProgress.SetProgress(milestoneId, lastMissionId);
     GenerateNewMissions();
     playerProgress.Save();
 

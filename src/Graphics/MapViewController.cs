@@ -137,8 +137,8 @@ namespace IxroMex.Graphics {
             camera.transform.position = newPos;
             // After the hard clamp, the camera glides back inside the inner range, which is half a
             // margin in from each edge.
-            var mousePos = new Vector3(xInnerRange.Clamp(newPos.x), yInnerRange.Clamp(newPos.y), newPos.z);
-            StartCoroutine(ClampPosition(mousePos));
+            var innerPos = new Vector3(xInnerRange.Clamp(newPos.x), yInnerRange.Clamp(newPos.y), newPos.z);
+            StartCoroutine(ClampPosition(innerPos));
         }
 
         /// <summary>
@@ -161,15 +161,15 @@ namespace IxroMex.Graphics {
         /// </summary>
         void CalculatePanRange() {
             // Calculate the width and height of map coordinates based on the current zoom level
-            var mapHeight = camera.orthographicSize * 2;
+            var viewHeight = camera.orthographicSize * 2;
             // For example, size 400 on a 16:9 screen gives 800 by 1422.2 visible. xRange.max is
             // then (2700 - 1422.2) / 2 = 638.9.
-            var mapWidth = mapHeight * Screen.width / Screen.height;
+            var viewWidth = viewHeight * Screen.width / Screen.height;
 
             // Calculate the max and min ranges
-            xRange.max = (this.mapWidth - mapWidth) / 2;
+            xRange.max = (mapWidth - viewWidth) / 2;
             xRange.min = -xRange.max;
-            yRange.max = (this.mapHeight - mapHeight) / 2;
+            yRange.max = (mapHeight - viewHeight) / 2;
             yRange.min = -yRange.max;
 
             // Set the inner range so that the user won't be too frustrated by the edge clamping

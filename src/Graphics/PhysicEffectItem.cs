@@ -61,11 +61,11 @@ namespace IxroMex.Graphics
                 // The copy has no parent, so the world scale is copied as its local scale to keep
                 // its size.
                 go.transform.localScale = gameObject.transform.lossyScale;
-                IxroMex.Graphics.Animations.SpriterBaseAnimation[] anim = go.GetComponentsInChildren<IxroMex.Graphics.Animations.SpriterBaseAnimation>();
-                foreach (var a in anim)
+                IxroMex.Graphics.Animations.SpriterBaseAnimation[] animations = go.GetComponentsInChildren<IxroMex.Graphics.Animations.SpriterBaseAnimation>();
+                foreach (var animation in animations)
                 {
                     // The prefab references on the copy's animations are cleared.
-                    a.spriterHolder.prefab = null;
+                    animation.spriterHolder.prefab = null;
                 }
                 var effcomp = go.GetComponent<PhysicEffectItem>();
                 // Called on the copy's component, since each copy has its own Awake state.

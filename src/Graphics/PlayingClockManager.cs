@@ -57,11 +57,11 @@ namespace IxroMex.Graphics
 	
 			float delayTime = 0;
 			float timeScale = config.Get(GlobalConfig.VarName.mission_delay_scale, 1f);
-			foreach (var x in this.missionDelaySettings)
+			foreach (var setting in this.missionDelaySettings)
 			{
-				if (playingTime <= x.playingTime * timeScale)
+				if (playingTime <= setting.playingTime * timeScale)
 				{
-					delayTime = x.nextMissionDelay * timeScale;
+					delayTime = setting.nextMissionDelay * timeScale;
 					break;
 				}
 			}
