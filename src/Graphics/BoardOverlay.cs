@@ -56,11 +56,9 @@ namespace IxroMex.Graphics
             {
                 for (var i = 0; i < board.Rows; i++)
                 {
-                    var tile = board[i, j];
-                    Vector3 p = new Vector3(j, i);
                     // Tiles are placed with column as x and row as y, matching the obstacle
                     // centre.
-                    Instantiate(tileOverlayPrefab, p, Quaternion.identity, transform);
+                    Instantiate(tileOverlayPrefab, new Vector3(j, i), Quaternion.identity, transform);
                 }
             }
         }

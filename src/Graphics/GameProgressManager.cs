@@ -202,8 +202,7 @@ namespace IxroMex.Graphics {
    playerProgress.RemoveMission(missionScore);
    onMissionRemoved.Invoke(missionScore);
 
-   var pm = GameManager.instance.playerManager;
-   pm.UpdateScore(missionScore);
+   GameManager.instance.playerManager.UpdateScore(missionScore);
 
    GenerateNewMissions();
 

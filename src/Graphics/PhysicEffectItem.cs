@@ -67,9 +67,8 @@ namespace IxroMex.Graphics
                     // The prefab references on the copy's animations are cleared.
                     animation.spriterHolder.prefab = null;
                 }
-                var effcomp = go.GetComponent<PhysicEffectItem>();
                 // Called on the copy's component, since each copy has its own Awake state.
-                effcomp.EnablePhysic();
+                go.GetComponent<PhysicEffectItem>().EnablePhysic();
                 Destroy(go, autoDestroyTimeout);
             }
         }

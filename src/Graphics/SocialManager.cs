@@ -272,8 +272,6 @@ namespace IxroMex.Graphics
     // Share a status on Facebook
     public void FacebookShare(string text, Texture2D image)
     {
-      PlayerProfile.SocialNetwork network = GameManager.instance.playerManager.playerProfile.ConnectedNetwork;
-
       PopupManager.ToastMessage("Opening Facebook...", "Mail");
       SPShareUtility.FacebookShare(text, image);
     }
