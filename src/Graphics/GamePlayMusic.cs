@@ -73,9 +73,9 @@ namespace IxroMex.Graphics
     private void OnGameResume(object sender, System.EventArgs args)
     {
       // Compares clips, so a resume after an ignored pause does not restart the track.
-      if (this.m_audioSource.clip != currentMusic)
+      if (m_audioSource.clip != currentMusic)
       {
-        this.m_audioSource.clip = currentMusic;
+        m_audioSource.clip = currentMusic;
         m_audioSource.Play();
       }
     }
@@ -84,8 +84,8 @@ namespace IxroMex.Graphics
     {
       GameOverEvent eventArgs = (GameOverEvent)args;
 
-      this.m_audioSource.clip = eventArgs.complete ? this.gameCompleteMusic : this.gameOverMusic;
-      this.m_audioSource.Play();
+      m_audioSource.clip = eventArgs.complete ? gameCompleteMusic : gameOverMusic;
+      m_audioSource.Play();
     }
 
     private void OnGameBoardUpdate(object sender, System.EventArgs args)
@@ -96,19 +96,19 @@ namespace IxroMex.Graphics
       // default one, never the power track.
       if (eventArgs.board.CountItems<ClearanceMatchingItem>() > 0)
       {
-        if (m_audioSource.clip != this.powerTimeMusic)
+        if (m_audioSource.clip != powerTimeMusic)
         {
           ChangeMusic(powerTimeMusic);
         }
       }
       else if (eventArgs.board.CountItems<SpawningAccessoryItem>() > 0)
       {
-        if (m_audioSource.clip == this.defaultMusic)
+        if (m_audioSource.clip == defaultMusic)
         {
           ChangeMusic(matingTimeMusic);
         }
       }
-      else if (m_audioSource.clip != this.defaultMusic)
+      else if (m_audioSource.clip != defaultMusic)
       {
         ChangeMusic(defaultMusic);
       }
