@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
-using PlayerManager = IxroMex.Graphics.GameManager;
 using IxroMex.Graphics;
 
 namespace IxroMex.UI
@@ -96,12 +95,12 @@ namespace IxroMex.UI
         public void PauseGame()
         {
             // The pause event carries this object's name.
-            PlayerManager.instance.eventManager.OnGamePause(this, new GamePauseEvent(name));  
+            GameManager.instance.eventManager.OnGamePause(this, new GamePauseEvent(name));  
         }
 
         public void ResumeGame()
         {
-            PlayerManager.instance.eventManager.OnGameResume(this, new GameResumeEvent(false));
+            GameManager.instance.eventManager.OnGameResume(this, new GameResumeEvent(false));
         }
     }
 }
