@@ -74,10 +74,10 @@ namespace IxroMex.UI
             popup.transform.SetParent (canvas.transform, worldPositionStays: false);
             InitPopup(popup);
             // The prefab must carry T. The popup receives this opener and the canvas.
-            var popupOpener = popup.GetComponent<T>();
-            popupOpener.Open (this, canvas);
+            var popupScript = popup.GetComponent<T>();
+            popupScript.Open (this, canvas);
             onPopupOpened.Invoke();
-            return popupOpener;
+            return popupScript;
         }
 
         public GameObject CurrentInstance
