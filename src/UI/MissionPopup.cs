@@ -62,7 +62,7 @@ namespace IxroMex.UI
         {
             foreach( var missionItem in missions )
             {
-                var go = Instantiate( collectibleTargetPrefab ) as GameObject;
+                var go = Instantiate( collectibleTargetPrefab );
 
                 go.transform.SetParent( collectibleTargetsHolder, false);
 

@@ -43,7 +43,7 @@ namespace IxroMex.UI
         void OnMissionRemoved(MissionScore missionScore)
         {
             // Compares by reference; only the removal of this row's own score fires onSubmitted.
-            if ((object)missionScore != (object)this.missionScore)
+            if (missionScore != this.missionScore)
             {
                 return ;
             }

@@ -260,7 +260,7 @@ namespace IxroMex.UI {
 		}
 
 		Animator CreateStar(float starTime){
-			GameObject instance = (GameObject)Instantiate (starInstance, starsHolder);
+			GameObject instance = Instantiate (starInstance, starsHolder);
 			// Places the marker where the bar value equals maxValue minus the star's time limit.
 			instance.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (progressBar.GetProgressWidth (progressBar.maxValue - starTime), 0f);
 			return instance.GetComponent<Animator> () ;

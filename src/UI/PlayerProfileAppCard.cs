@@ -56,7 +56,7 @@ namespace IxroMex.UI
                 // no dogs, the template stays unchanged.
                 if (i > 0)
                 {
-                    dogGO = Instantiate(dogItem) as GameObject;
+                    dogGO = Instantiate(dogItem);
                 }
                 else
                 {
