@@ -33,7 +33,7 @@ namespace IxroMex.UI
 
             if ( missionScore.mission.difficulty == MissionDifficulty.Crazy )
             {
-                ((missionPopup as CrazyMissionPopup)).SetScoreSchemes(levelConfig.levelCompletion.starsAchivementScore);
+                (missionPopup as CrazyMissionPopup).SetScoreSchemes(levelConfig.levelCompletion.starsAchivementScore);
             }
             else
             {
