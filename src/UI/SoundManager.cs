@@ -7,7 +7,7 @@ namespace IxroMex.UI
     public class SoundManager : MonoBehaviour
     {
         private SoundEqualizer soundEqualizer;
-        private Slider m_musicSlider;
+        private Slider m_soundSlider;
         private StateSwapper[] buttonSwappers;
 
         private void Awake()
@@ -19,8 +19,8 @@ namespace IxroMex.UI
         void Start()
         {
             float volume = soundEqualizer.SoundVolume;
-            m_musicSlider = this.GetComponent<Slider>();
-            m_musicSlider.value = volume;
+            m_soundSlider = this.GetComponent<Slider>();
+            m_soundSlider.value = volume;
 
             foreach (StateSwapper swapper in buttonSwappers)
             {
@@ -30,11 +30,11 @@ namespace IxroMex.UI
 
         public void SwitchMusic()
         {
-            soundEqualizer.SoundVolume = m_musicSlider.value;
+            soundEqualizer.SoundVolume = m_soundSlider.value;
 
             foreach (StateSwapper swapper in buttonSwappers)
             {
-                swapper.Swap(m_musicSlider.value > 0);
+                swapper.Swap(m_soundSlider.value > 0);
             }
         }
     }
