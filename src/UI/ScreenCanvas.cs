@@ -6,10 +6,10 @@ namespace IxroMex.UI
     {
         void Awake()
         {
-            var c = GetComponent<Canvas>();
+            var canvas = GetComponent<Canvas>();
             // Renders through the main camera, so a camera tagged MainCamera must exist at Awake.
-            c.renderMode = RenderMode.ScreenSpaceCamera;
-            c.worldCamera = Camera.main;
+            canvas.renderMode = RenderMode.ScreenSpaceCamera;
+            canvas.worldCamera = Camera.main;
         }
     }
 }
