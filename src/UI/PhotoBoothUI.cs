@@ -88,8 +88,7 @@ namespace IxroMex.UI {
 						StartCoroutine (LoadImageRoutine (url));
 					}
 				} else {
-					DogBreed breed = GameManager.instance.ActiveDog.breed;
-					ShowDog (breed);
+					ShowDog (GameManager.instance.ActiveDog.breed);
 				}
 			}
 			
