@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
-using PlayerManager = IxroMex.Graphics.GameManager;
 using IxroMex.Graphics;
 
 namespace IxroMex.UI
@@ -75,10 +74,10 @@ namespace IxroMex.UI
             popup.transform.SetParent (canvas.transform, worldPositionStays: false);
             InitPopup(popup);
             // The prefab must carry T. The popup receives this opener and the canvas.
-            var popupOpener = popup.GetComponent<T>();
-            popupOpener.Open (this, canvas);
+            var popupScript = popup.GetComponent<T>();
+            popupScript.Open (this, canvas);
             onPopupOpened.Invoke();
-            return popupOpener;
+            return popupScript;
         }
 
         public GameObject CurrentInstance
@@ -96,12 +95,12 @@ namespace IxroMex.UI
         public void PauseGame()
         {
             // The pause event carries this object's name.
-            PlayerManager.instance.eventManager.OnGamePause(this, new GamePauseEvent(name));  
+            GameManager.instance.eventManager.OnGamePause(this, new GamePauseEvent(name));  
         }
 
         public void ResumeGame()
         {
-            PlayerManager.instance.eventManager.OnGameResume(this, new GameResumeEvent(false));
+            GameManager.instance.eventManager.OnGameResume(this, new GameResumeEvent(false));
         }
     }
 }
