@@ -108,12 +108,12 @@ namespace IxroMex.Config
 			List<IGameItemGenerator> result = new List<IGameItemGenerator> ();
 			// The item generator is always first, and the power and accessory generators are added
 			// only when they are set.
-			result.Add ((IGameItemGenerator)itemGeneratorConfig);
+			result.Add (itemGeneratorConfig);
 			if (powerGeneratorConfig != null) {
-				result.Add ((IGameItemGenerator)powerGeneratorConfig);
+				result.Add (powerGeneratorConfig);
 			}
 			if (accessoryGeneratorConfig != null) {
-				result.Add ((IGameItemGenerator)accessoryGeneratorConfig);
+				result.Add (accessoryGeneratorConfig);
 			}
 			return result.ToArray ();
 		}

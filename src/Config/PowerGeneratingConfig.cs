@@ -185,7 +185,7 @@ namespace IxroMex.Config
 				float avgClearance = (stock.minBoardClearance + stock.maxBoardClearance) / 2;
 				// If no available stock has items on the board, maxItemCount stays 0 and every
 				// indicator is 0; unavailable stocks keep the itemCount from an earlier call.
-				stock.readyIndicator = maxItemCount > 0 ? ((float)0.9) * stock.itemCount / maxItemCount * boardClearance / avgClearance : 0;
+				stock.readyIndicator = maxItemCount > 0 ? 0.9f * stock.itemCount / maxItemCount * boardClearance / avgClearance : 0;
 			}
 
 			// The chosen stock is always shown as fully ready, whatever the formula gave.
