@@ -25,11 +25,11 @@ namespace IxroMex.Config
         /// Looks up the prefab by the enum member's name, so entries must keep names matching the
         /// enum.
         /// </summary>
-        public GameObject this[PlayerProfile.SocialNetwork stage]
+        public GameObject this[PlayerProfile.SocialNetwork network]
         {
             get
             {
-                return GetPrefab(stage.ToString());
+                return GetPrefab(network.ToString());
             }
         }
     }
