@@ -142,19 +142,19 @@ namespace IxroMex.Config
 				if (exceptTiles.Contains(tile))
 					continue;
 				
-				foreach(Tile tile1 in tiles)
+				foreach(Tile otherTile in tiles)
 				{
-					if (exceptTiles.Contains(tile1))
+					if (exceptTiles.Contains(otherTile))
 						continue;
 
-					if (tile != tile1 && tile.MatchableWith(tile1, false))
+					if (tile != otherTile && tile.MatchableWith(otherTile, false))
 					{
 						TilePair pair = new TilePair();
 						pair.first = tile;
-						pair.second = tile1;
+						pair.second = otherTile;
 						result.Add(pair);
 						exceptTiles.Add(tile);
-						exceptTiles.Add(tile1);
+						exceptTiles.Add(otherTile);
 						break;
 					}
 				}
