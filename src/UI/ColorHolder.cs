@@ -1,5 +1,4 @@
 using UnityEngine;
-using Manager = IxroMex.Graphics.GameManager;
 
 namespace IxroMex.UI
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using IxroMex.BackEnd;
 using IxroMex.Graphics;
-using PlayerManager = IxroMex.Graphics.GameManager;
 using IxroMex.Config;
 
 namespace IxroMex.UI
@@ -19,7 +18,7 @@ namespace IxroMex.UI
         {
             // The dog is built in Awake from the active dog's breed, so GameManager.instance must
             // already exist when the popup is instantiated.
-            var dog = PlayerManager.instance.ActiveDog;
+            var dog = GameManager.instance.ActiveDog;
             dogBreedSetting.CreateDog(dog.breed, dogHolder);
         }
 
