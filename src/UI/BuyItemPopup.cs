@@ -46,10 +46,10 @@ namespace IxroMex.UI
             this.quantitySlider.value = Mathf.Min(2, maxQuantity);
         }
 
-        public void UpdateAmount(float single)
+        public void UpdateAmount(float value)
         {
             // The slider value is truncated before multiplying, so 3.6 at 30 shows 90.
-            this.totalPriceHolder.Value = (int)single * this.unitPrice;
+            this.totalPriceHolder.Value = (int)value * this.unitPrice;
         }
 
         public void ConfirmBuy()

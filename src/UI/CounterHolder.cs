@@ -28,10 +28,10 @@ namespace IxroMex.UI
             }
         }
         
-        public void SetValue(float single)
+        public void SetValue(float value)
         {
             // Rounds half to even: 2.5 becomes 2 and 3.5 becomes 4.
-            long intValue = Mathf.RoundToInt(single);
+            long intValue = Mathf.RoundToInt(value);
             // An unchanged value neither redraws nor restarts the animation.
             if (intValue == currentValue)
                 return;
