@@ -56,8 +56,8 @@ namespace IxroMex.UI
         /// </summary>
         public void FreeShuffle() {
             GameManager.instance.adsManager.ShowRewardedVideo(() => {
-                var gameManager = Singleton<GamePlayManager>.Instance;
-                gameManager.game.Revive ();
+                var gamePlayManager = Singleton<GamePlayManager>.Instance;
+                gamePlayManager.game.Revive ();
                 Close();
             });
         }
