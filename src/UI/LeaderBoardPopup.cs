@@ -114,8 +114,7 @@ namespace IxroMex.UI
             // asked to log in each time the boards are shown.
             if (!GameManager.instance.playerManager.playerProfile.IsSocialConnected)
             {
-                System.Action rs = PopupManager.LoginPopup;
-                PopupManager.ConfirmPopup("Social Connect", "Please login to view your ranking", rs, null, "Login", "Later");
+                PopupManager.ConfirmPopup("Social Connect", "Please login to view your ranking", PopupManager.LoginPopup, null, "Login", "Later");
             }
 
         }
